@@ -1,0 +1,56 @@
+using UnityEngine;
+using System.Collections;
+using System.IO;
+
+/// <summary>
+/// Runs a download coroutine and saves the bundle bytes under the documents path so later loads can
+/// read it from disk.
+/// </summary>
+public class AssetBundleDownMgr : MonoBehaviour {
+    public static AssetBundleDownMgr _assetBundleDownMgr;
+
+    void Awake()
+    {
+        _assetBundleDownMgr = this;
+    }
+
+    //============================================
+    public void DownloadAndProgress(string _bundleURL, string _fileName, UILabel _progressText)
+    {
+        StartCoroutine(DownloadAndProgressGo(_bundleURL, _fileName, _progressText));
+    }
+
+    //작업시작.
+    IEnumerator DownloadAndProgressGo(string _bundleURL, string _fileName, UILabel _progressText)
+    {
+        float m_CurrentValue = 0.0f;
+        WWW download = new WWW(_bundleURL);
+        while (!download.isDone)
+        {
+            // progress runs 0 to 1; scaled to the 0 to 100 number the audio manager's Update
+            // parses.
+            m_CurrentValue = (download.progress) * 100f;
+            _progressText.text = m_CurrentValue.ToString();
+            yield return null;
+        }
+        if (!string.IsNullOrEmpty(download.error))
+        {
+            Debug.Log("error!");
+            // Success and error both report to the audio manager, so this downloader serves only
+            // the audio pack.
+            AssetBundleAudioMgr._assetBundleAudioMgr.BundleDownAudioError();
+        }
+        else
+        {
+            // Reading assetBundle loads the bundle in memory; it is released below with
+            // Unload(false) after the raw bytes are saved.
+            AssetBundle asseteBundle = download.assetBundle;
+            byte[] asseteBundleBytes = download.bytes;
+            File.WriteAllBytes(PathForDocumentsMgr.pathForDocumentsFile(_fileName), asseteBundleBytes);
+            _progressText.text = "100";
+            asseteBundle.Unload(false);
+            Debug.Log("Download Done!!");
+            AssetBundleAudioMgr._assetBundleAudioMgr.BundleDownAudioComplete();
+        }
+    }
+}

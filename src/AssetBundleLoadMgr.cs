@@ -1,0 +1,90 @@
+using UnityEngine;
+
+/// <summary>
+/// Loads one named asset from a bundle file in the documents folder and unloads the bundle straight
+/// away.
+/// </summary>
+public class AssetBundleLoadMgr : MonoBehaviour {
+    public static AssetBundleLoadMgr _assetBundleLoadMgr;
+
+    void Awake()
+    {
+        _assetBundleLoadMgr = this;
+    }
+
+    //================================
+    public GameObject LoadedAssetBundleObject(string _fileName, string _prefabName)
+    {
+        AssetBundle asseteBundle;
+        GameObject obj;
+        string path = PathForDocumentsMgr.pathForDocumentsFile(_fileName);
+        asseteBundle = AssetBundle.LoadFromFile(path);
+        if (asseteBundle == null)
+        {
+            Debug.Log("Failed to load AssetBundle!");
+            return null;
+        }
+        obj = asseteBundle.LoadAsset<GameObject>(_prefabName);
+        if (obj == null)
+        {
+            Debug.Log("No Prefab!");
+            asseteBundle.Unload(false);
+            return null;
+        }
+        // Unload(false) releases the bundle but keeps the loaded asset usable by the caller.
+        asseteBundle.Unload(false);
+        return obj;
+    }
+
+    public Texture2D LoadedAssetBundleTexture(string _fileName, string _prefabName)
+    {
+        // This placeholder is overwritten or dropped; the result is either the bundle's texture or
+        // null.
+        Texture2D texture = new Texture2D(4, 4);
+        AssetBundle asseteBundle;
+        Texture2D load;
+        string path = PathForDocumentsMgr.pathForDocumentsFile(_fileName);
+        asseteBundle = AssetBundle.LoadFromFile(path);
+        if (asseteBundle == null)
+        {
+            Debug.Log("Failed to load AssetBundle!");
+            return null;
+        }
+        load = asseteBundle.LoadAsset<Texture2D>(_prefabName);
+        if (load == null)
+        {
+            Debug.Log("No Prefab!");
+            asseteBundle.Unload(false);
+            return null;
+        }
+        texture = load;
+        asseteBundle.Unload(false);
+        return texture;
+    }
+
+    public AudioClip LoadedAssetBundleAudio(string _fileName, string _prefabName)
+    {
+        AudioClip _audioClip = new AudioClip();
+        AssetBundle asseteBundle;
+        AudioClip load;
+        string path = PathForDocumentsMgr.pathForDocumentsFile(_fileName);
+        // LoadFromFile fails if the same bundle is still loaded, which is why every path unloads
+        // before returning.
+        asseteBundle = AssetBundle.LoadFromFile(path);
+        if (asseteBundle == null)
+        {
+            Debug.Log("Failed to load AssetBundle!");
+            return null;
+        }
+        load = asseteBundle.LoadAsset<AudioClip>(_prefabName);
+        if (load == null)
+        {
+            Debug.Log("No Prefab!");
+            asseteBundle.Unload(false);
+            return null;
+        }
+        _audioClip = load;
+        asseteBundle.Unload(false);
+        return _audioClip;
+    }
+}
