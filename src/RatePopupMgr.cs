@@ -28,7 +28,7 @@ public class RatePopupMgr : MonoBehaviour {
 		
 		// Marks the prompt as shown in memory and on disk as soon as it opens, whether the player
 		// goes on to rate or declines.
-		IntroMgr._introMgr._rateIt = true;
+		SystemMgr._systemMgr._rateIt = true;
 		PlayerPrefs.SetInt("RateIt", 1);
 	}
 	

@@ -34,7 +34,8 @@ public class UISprite : UIWidget
 	public float fillAmount = 1f;
 }
 
-/// <summary>While enabled, moves its object to target, then disables itself.</summary>
+/// <summary>While enabled, moves its object to target, then disables itself. Like NGUI's, it ignores
+/// the time scale, so a panel still springs in while the game is paused.</summary>
 public class SpringPosition : MonoBehaviour
 {
 	public Vector3 target;
@@ -43,7 +44,7 @@ public class SpringPosition : MonoBehaviour
 	void Update()
 	{
 		Vector3 from = transform.localPosition;
-		Vector3 to = Vector3.Lerp(from, target, strength * Time.deltaTime);
+		Vector3 to = Vector3.Lerp(from, target, strength * Engine.FrameTime);
 		transform.localPosition = (to - target).sqrMagnitude < 0.01f ? target : to;
 		if (transform.localPosition == target) enabled = false;
 	}

@@ -394,7 +394,7 @@ namespace UnityEngine
 
 		static void CopyFields(Object src, Object dst, Dictionary<Object, Object> map)
 		{
-			for (Type t = src.GetType(); t != typeof(MonoBehaviour) && t != typeof(Component) && t != typeof(Object); t = t.BaseType)
+			for (Type t = src.GetType(); t != typeof(Component); t = t.BaseType)
 				foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
 					if (f.IsPublic || f.IsDefined(typeof(SerializeField)))
 						f.SetValue(dst, Remap(f.GetValue(src), map));
