@@ -42,7 +42,7 @@ public static partial class IntroScene
         GameObject[] models = new GameObject[9];
         for (int i = 0; i < 9; i++)
         {
-            models[i] = Obj("HeroModel_" + i, heroObjLink, false);
+            models[i] = Prefab("HeroModel_" + i);
             models[i].Add<Animator>();
         }
         heroObjLink.Add<ObjectLink>(l => l._object = models);

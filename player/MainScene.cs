@@ -57,7 +57,7 @@ public static class MainScene
         fx.Add<ObjectLink>(l => l._object = effects.Select((n, i) => i == 0 || i == 1 || i == 5 ? Label(n, fx, false).gameObject : Obj(n, fx, false)).ToArray());
         // The hero and monster boxes appear when the battle starts.
         GameObject boxes = Obj("AnimatorLink");
-        boxes.Add<ObjectLink>(l => l._object = new[] { Animated("HeroBox", boxes, false), Animated("MonsterBox", boxes, false) });
+        boxes.Add<ObjectLink>(l => l._object = new[] { Animated("HeroBox", boxes), Animated("MonsterBox", boxes) });
         Models("HeroObjLink", "HeroModel_", 9);
         Models("MonsterObjLink", "MonsterModel_", 6);
         GameObject ect = Obj("EctObjectLink");
@@ -124,17 +124,17 @@ public static class MainScene
         return panel;
     }
 
-    static GameObject Animated(string name, GameObject parent, bool active)
+    /// <summary>An inactive box with an Animator.</summary>
+    static GameObject Animated(string name, GameObject parent)
     {
-        GameObject go = Obj(name, parent, active);
+        GameObject go = Obj(name, parent, false);
         go.Add<Animator>();
         return go;
     }
 
-    /// <summary>An ObjectLink of inactive models that SystemMgr copies into the boxes.</summary>
+    /// <summary>An ObjectLink of model prefabs that SystemMgr copies into the boxes.</summary>
     static void Models(string link, string prefix, int count)
     {
-        GameObject go = Obj(link);
-        go.Add<ObjectLink>(l => l._object = Enumerable.Range(0, count).Select(i => Animated(prefix + i, go, false)).ToArray());
+        Obj(link).Add<ObjectLink>(l => l._object = Enumerable.Range(0, count).Select(i => Prefab(prefix + i).Add<Animator>().gameObject).ToArray());
     }
 }

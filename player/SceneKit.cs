@@ -1,5 +1,6 @@
 using System;
 using System.IO;
+using System.Linq;
 using UnityEngine;
 
 /// <summary>
@@ -15,6 +16,14 @@ public static class SceneKit
         if (parent != null) go.transform.parent = parent.transform;
         go.SetActive(active);
         return go;
+    }
+
+    /// <summary>A prefab: an active object under the inactive root "Prefabs", so the scene does not
+    /// see it and its copies come out active.</summary>
+    public static GameObject Prefab(string name)
+    {
+        GameObject root = Engine.Live().FirstOrDefault(g => g.name == "Prefabs") ?? Obj("Prefabs", null, false);
+        return Obj(name, root);
     }
 
     /// <summary>Adds a component and sets its inspector values.</summary>

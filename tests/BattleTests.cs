@@ -74,6 +74,7 @@ public class BattleTests
 
     static Vector3 At(Game g, string name) { return g.Obj(name).transform.localPosition; }
 
+    // J21
     [Fact]
     public void NormalStageWonWithoutAHit()
     {
@@ -97,6 +98,7 @@ public class BattleTests
         }
     }
 
+    // J21 rules
     [Fact]
     public void StarsFollowTheHitsTakenAndAreNeverLowered()
     {
@@ -121,6 +123,7 @@ public class BattleTests
         }
     }
 
+    // J21 rules
     [Fact]
     public void WrongAnswersAndTimeOutsHurtQuickRightOnesAreCritical()
     {
@@ -150,6 +153,7 @@ public class BattleTests
         }
     }
 
+    // J21 rules
     [Fact]
     public void ShieldBlocksButCountsAndRebirthBringsBackHalf()
     {
@@ -172,6 +176,7 @@ public class BattleTests
         }
     }
 
+    // J22
     [Fact]
     public void DefeatContinuesForARubyOrAnAdThenGivesUp()
     {
@@ -204,6 +209,7 @@ public class BattleTests
         }
     }
 
+    // J23
     [Fact]
     public void EndlessRunPaysPerRightAnswerAndTheAdDoublesIt()
     {
@@ -231,6 +237,7 @@ public class BattleTests
         }
     }
 
+    // J23 rules
     [Fact]
     public void EndlessShieldKeepsTheRunAndNoScoreKeepsTheRecord()
     {
@@ -248,6 +255,7 @@ public class BattleTests
         }
     }
 
+    // J24
     [Fact]
     public void NextStagePreviewsItsWordsAndStartsWithOneLessEnergy()
     {
@@ -266,6 +274,7 @@ public class BattleTests
         }
     }
 
+    // J24 rules
     [Fact]
     public void PauseRetryRatingPromptLobbyAndQuit()
     {
