@@ -55,6 +55,9 @@ public static class MainScene
         GameObject fx = Obj("FxObjLink");
         string[] effects = { "Fx_DamageCountL", "Fx_DamageCountR", "Fx_Clear", "Fx_GameOver", "Fx_Critical", "Fx_CriDamageCountR", "Fx_DamageCountShield", "Fx_Rebirth" };
         fx.Add<ObjectLink>(l => l._object = effects.Select((n, i) => i == 0 || i == 1 || i == 5 ? Label(n, fx, false).gameObject : Obj(n, fx, false)).ToArray());
+        // The strike effects hide themselves again, so the next strike shows them anew.
+        foreach (int i in new[] { 0, 1, 4, 5, 6, 7 })
+            fx.GetComponent<ObjectLink>()._object[i].Add<AutoDisable>(a => a._delayTime = 1f);
         // The hero and monster boxes appear when the battle starts.
         GameObject boxes = Obj("AnimatorLink");
         boxes.Add<ObjectLink>(l => l._object = new[] { Animated("HeroBox", boxes), Animated("MonsterBox", boxes) });
