@@ -21,7 +21,9 @@ public class LobbyTests
 
     static string[] Prefs(Game g, params string[] keys) { return keys.Select(g.Pref).ToArray(); }
 
-    static GameObject Child(Game g, string name, string child) { return g.Obj(name).transform.Find(child).gameObject; }
+    static GameObject[] Children(Game g, string name) { return Engine.Live().Where(o => o.transform.parent == g.Obj(name).transform).ToArray(); }
+
+    static GameObject Child(Game g, string name, string child) { return Children(g, name).Single(o => o.name == child); }
 
     static bool Shown(Game g, string name) { return g.Obj(name).activeSelf; }
 
@@ -33,7 +35,7 @@ public class LobbyTests
             Assert.Equal(new[] { "0", "0", g.Pref("UserId"), "Lancelot", "LV.1", "None", "100" },
                 Texts(g, "Label_MyGold", "Label_MyRuby", "LabelUserId", "Label_HeroName", "Label_HeroLv", "Label_HeroSkill", "Label_HeroBuyCost"));
             Assert.Equal(new[] { 64, 64, 64 }, new[] { "Gauge_Hp", "Gauge_ATK", "Gauge_DEF" }.Select(n => g.Get<UISprite>(n).width));
-            Assert.Equal("HeroModel_0(Clone)", g.Obj("HeroSlot").transform.GetChild(0).name);
+            Assert.Equal("HeroModel_0(Clone)", Children(g, "HeroSlot").Single().name);
             Assert.Contains("sound=Sound_1 playing", g.Run("show BGM"));
         }
     }
@@ -43,7 +45,7 @@ public class LobbyTests
     {
         using (Game g = Game.InLobby())
         {
-            Assert.Equal(new[] { 50, 50, 50, 51 }, "ABCD".Select(p => g.Obj("Panel_SelectStagePage" + p).transform.Cast<Transform>().Count(t => t.name.StartsWith("Bn_Stage_"))));
+            Assert.Equal(new[] { 50, 50, 50, 51 }, "ABCD".Select(p => Children(g, "Panel_SelectStagePage" + p).Count(o => o.name.StartsWith("Bn_Stage_"))));
             Assert.NotNull(g.Obj("Bn_Stage_200"));
             Assert.Equal("1", Texts(g, "Bn_Stage_0/Label_StageNum")[0]);
             Assert.False(Child(g, "Bn_Stage_0", "Img_Lock").activeSelf);
@@ -187,7 +189,7 @@ public class LobbyTests
             g.Run("click BnHeroSelect_0", "wait 0.1");
             Assert.Equal("0", g.Pref("SelectHero"));
             Assert.Equal("Lancelot", Texts(g, "Label_HeroName")[0]);
-            Assert.Equal("HeroModel_0(Clone)", g.Obj("HeroSlot").transform.Cast<Transform>().Single().name);
+            Assert.Equal("HeroModel_0(Clone)", Children(g, "HeroSlot").Single().name);
         }
     }
 

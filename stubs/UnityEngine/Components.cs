@@ -33,7 +33,6 @@ namespace UnityEngine
 		public bool playOnAwake { get { return _playOnAwake; } set { _playOnAwake = value; } }
 
 		public void Play() { isPlaying = clip != null; }
-		public void Stop() { isPlaying = false; }
 
 		void OnEnable() { if (clip != null && playOnAwake) Play(); }
 		void OnDisable() { isPlaying = false; }

@@ -19,11 +19,10 @@ namespace UnityEngine
 		public static readonly List<string> Errors = new List<string>();
 		public static string ServerFolder;
 		public static bool QuitRequested;
-		public static int FrameCount;
 
 		static readonly List<GameObject> _objects = new List<GameObject>();
 		static readonly List<Routine> _routines = new List<Routine>();
-		static readonly List<KeyValuePair<Object, double>> _destroyQueue = new List<KeyValuePair<Object, double>>();
+		static readonly List<Object> _destroyQueue = new List<Object>();
 		static readonly Dictionary<string, MethodInfo> _methods = new Dictionary<string, MethodInfo>();
 		static bool _loading, _backNext;
 		static string _pendingScene;
@@ -48,7 +47,7 @@ namespace UnityEngine
 			foreach (GameObject go in _objects.ToList()) MarkDestroyed(go);
 			_objects.Clear(); _routines.Clear(); _destroyQueue.Clear(); Scenes.Clear(); Errors.Clear();
 			Resources._assets.Clear();
-			_pendingScene = null; _pendingOp = null; _activeScene = ""; _time = 0; FrameCount = 0;
+			_pendingScene = null; _pendingOp = null; _activeScene = ""; _time = 0;
 			_backNext = false; QuitRequested = false; ServerFolder = null;
 			Time.timeScale = 1f; Input._escapeUp = false;
 		}
@@ -58,7 +57,6 @@ namespace UnityEngine
 
 		public static void Frame()
 		{
-			FrameCount++;
 			Time.deltaTime = FrameTime * Time.timeScale;
 			_time += Time.deltaTime;
 			Input._escapeUp = _backNext;
@@ -73,11 +71,8 @@ namespace UnityEngine
 			}
 			_routines.RemoveAll(r => r.handle.done);
 			Input._escapeUp = false;
-			foreach (var pair in _destroyQueue.Where(p => p.Value <= _time + 1e-6).ToList())
-			{
-				_destroyQueue.Remove(pair);
-				DestroyNow(pair.Key);
-			}
+			foreach (Object obj in _destroyQueue.ToList()) DestroyNow(obj);
+			_destroyQueue.Clear();
 			if (_pendingScene != null) SwitchScene();
 		}
 
@@ -277,7 +272,7 @@ namespace UnityEngine
 				{
 					if (go._destroyed || go.name != parts[0] || !go.activeInHierarchy) continue;
 					if (name.StartsWith("/") && go.transform.parent != null) continue;
-					Transform t = FindPath(go.transform, string.Join("/", parts.Skip(1)), true);
+					Transform t = FindPath(go.transform, parts.Skip(1));
 					if (t != null) return t.gameObject;
 				}
 				return null;
@@ -285,12 +280,12 @@ namespace UnityEngine
 			return _objects.FirstOrDefault(g => !g._destroyed && g.name == name && g.activeInHierarchy);
 		}
 
-		internal static Transform FindPath(Transform from, string path, bool activeOnly)
+		static Transform FindPath(Transform from, IEnumerable<string> path)
 		{
 			Transform t = from;
-			foreach (string part in path.Split(new[] { '/' }, StringSplitOptions.RemoveEmptyEntries))
+			foreach (string part in path)
 			{
-				t = t._children.FirstOrDefault(c => !c._destroyed && c.name == part && (!activeOnly || c.gameObject.activeInHierarchy));
+				t = t._children.FirstOrDefault(c => !c._destroyed && c.name == part && c.gameObject.activeInHierarchy);
 				if (t == null) return null;
 			}
 			return t;
@@ -415,10 +410,7 @@ namespace UnityEngine
 			return value;
 		}
 
-		internal static void ScheduleDestroy(Object obj, float delay)
-		{
-			_destroyQueue.Add(new KeyValuePair<Object, double>(obj, _time + delay));
-		}
+		internal static void ScheduleDestroy(Object obj) { _destroyQueue.Add(obj); }
 
 		static void DestroyNow(Object obj)
 		{

@@ -32,8 +32,7 @@ namespace UnityEngine
 		public override int GetHashCode() { return base.GetHashCode(); }
 		public override string ToString() { return name + " (" + GetType().Name + ")"; }
 
-		public static void Destroy(Object obj) { Destroy(obj, 0f); }
-		public static void Destroy(Object obj, float t) { if (!ReferenceEquals(obj, null)) Engine.ScheduleDestroy(obj, t); }
+		public static void Destroy(Object obj) { if (!ReferenceEquals(obj, null)) Engine.ScheduleDestroy(obj); }
 		public static void DontDestroyOnLoad(Object obj)
 		{
 			GameObject go = obj as GameObject ?? (obj as Component)?.gameObject;
@@ -91,7 +90,6 @@ namespace UnityEngine
 			foreach (Component c in _components) if (!c._destroyed && type.IsInstanceOfType(c)) return c;
 			return null;
 		}
-		public T[] GetComponents<T>() { return _components.Where(c => !c._destroyed).OfType<T>().ToArray(); }
 		public T GetComponentInChildren<T>()
 		{
 			if (!activeInHierarchy) return default(T);
@@ -153,19 +151,15 @@ namespace UnityEngine
 	public class MonoBehaviour : Behaviour
 	{
 		public Coroutine StartCoroutine(IEnumerator routine) { return Engine.StartCoroutine(this, routine); }
-		public Coroutine StartCoroutine(string methodName) { return StartCoroutine(methodName, null); }
-		public Coroutine StartCoroutine(string methodName, object value)
+		public Coroutine StartCoroutine(string methodName)
 		{
-			MethodInfo m = Engine.FindMethod(GetType(), methodName);
-			object[] args = m.GetParameters().Length == 0 ? null : new[] { value };
-			return StartCoroutine((IEnumerator)m.Invoke(this, args));
+			return StartCoroutine((IEnumerator)Engine.FindMethod(GetType(), methodName).Invoke(this, null));
 		}
-		public void StopAllCoroutines() { Engine.StopCoroutines(this); }
 	}
 
 	public enum Space { World, Self }
 
-	public sealed class Transform : Component, IEnumerable
+	public sealed class Transform : Component
 	{
 		internal Transform _parent;
 		internal readonly List<Transform> _children = new List<Transform>();
@@ -190,11 +184,7 @@ namespace UnityEngine
 			get { return parent == null ? localPosition : parent.position + localPosition; }
 			set { localPosition = parent == null ? value : value - parent.position; }
 		}
-		public int childCount { get { return _children.Count; } }
-		public Transform GetChild(int i) { return _children[i]; }
-		public Transform Find(string path) { return Engine.FindPath(this, path, false); }
 		public void Translate(Vector3 v) { Translate(v, Space.Self); }
 		public void Translate(Vector3 v, Space relativeTo) { localPosition += v; }
-		public IEnumerator GetEnumerator() { return _children.ToList().GetEnumerator(); }
 	}
 }

@@ -72,7 +72,7 @@ namespace UnityEngine
 		public static void Log(object message) { Engine.Out.WriteLine(message); }
 	}
 
-	public enum KeyCode { None, Escape }
+	public enum KeyCode { Escape }
 
 	public static class Input
 	{
@@ -80,7 +80,7 @@ namespace UnityEngine
 		public static bool GetKeyUp(KeyCode key) { return key == KeyCode.Escape && _escapeUp; }
 	}
 
-	public enum RuntimePlatform { WindowsEditor, Android, IPhonePlayer, LinuxPlayer }
+	public enum RuntimePlatform { WindowsEditor, Android, IPhonePlayer }
 
 	public enum SystemLanguage { English, Korean }
 
