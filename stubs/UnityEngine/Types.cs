@@ -9,7 +9,6 @@ namespace UnityEngine
 	{
 		public float x, y, z;
 		public Vector3(float x, float y, float z) { this.x = x; this.y = y; this.z = z; }
-		public Vector3(float x, float y) : this(x, y, 0f) { }
 		public static Vector3 zero { get { return new Vector3(0, 0, 0); } }
 		public static Vector3 one { get { return new Vector3(1, 1, 1); } }
 		public static Vector3 left { get { return new Vector3(-1, 0, 0); } }
@@ -55,7 +54,6 @@ namespace UnityEngine
 	{
 		public static float deltaTime = Engine.FrameTime;
 		public static float timeScale = 1f;
-		public static float time { get { return (float)Engine._time; } }
 	}
 
 	public static class Random
