@@ -223,10 +223,10 @@ namespace UnityEngine
 				IEnumerator routine = result as IEnumerator;
 				if (routine != null && b is MonoBehaviour) StartCoroutine((MonoBehaviour)b, routine);
 			}
-			catch (TargetInvocationException e) { Exception(e.InnerException); }
+			catch (TargetInvocationException e) { LogException(e.InnerException); }
 		}
 
-		internal static void Exception(Exception e)
+		internal static void LogException(Exception e)
 		{
 			string at = (e.StackTrace ?? "").Split('\n').FirstOrDefault() ?? "";
 			Error(e.GetType().Name + ": " + e.Message + " " + at.Trim());
@@ -330,7 +330,7 @@ namespace UnityEngine
 				IEnumerator top = r.stack.Peek();
 				bool moved;
 				try { moved = top.MoveNext(); }
-				catch (Exception e) { Exception(e); r.handle.done = true; return; }
+				catch (Exception e) { LogException(e); r.handle.done = true; return; }
 				if (r.handle.done) return;
 				if (!moved)
 				{
