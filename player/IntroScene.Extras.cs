@@ -193,6 +193,8 @@ public static partial class IntroScene
         string[] labels = { "Label_OptionTitle", "Label_OptionRomanization", "Label_OptionLanguage", "Label_OptionQuality" };
         GameObject language = Obj("LanguageDataLoad");
         language.Add<LanguageDataLoad>(l => { l.LanguageData = Text("LanguageData.xml"); l._lastTextIdNum = labels.Length - 1; });
+        // A later lobby's copy destroys itself in Awake, so the buttons go to the one kept from the first.
+        if (LanguageDataLoad._languageDataLoad != null) language = LanguageDataLoad._languageDataLoad.gameObject;
         Button("Bn_LanguageEn", panel, language, "ChangeLanguage", "en");
         Button("Bn_LanguageKr", panel, language, "ChangeLanguage", "kr");
         for (int i = 0; i < labels.Length; i++)

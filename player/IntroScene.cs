@@ -182,7 +182,7 @@ public static partial class IntroScene
         _popupNewHeroGet = Obj("Popup_NewHeroGet", null, false);
         GameObject newPic = Sprite("Sprite_NewHeroPic", _popupNewHeroGet).gameObject;
         GameObject[] fx = new GameObject[4];
-        for (int i = 0; i < 4; i++) fx[i] = Label("Fx_LvUpLabel_" + i, null, false).gameObject;
+        for (int i = 0; i < 4; i++) fx[i] = Label("Fx_LvUpLabel_" + i, null, false).gameObject.Add<AutoDisable>(a => a._delayTime = 2f).gameObject;
         Button("Bn_HeroLevelUp", null, heroListMgr, "HeroLevelUp");
         heroListMgr.Add<HeroListMgr>(h =>
         {

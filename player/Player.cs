@@ -24,7 +24,9 @@ public class Player
         Application.systemLanguage = language;
         Application.version = "1.0";
         Application.dataPath = Path.GetFullPath(dataFolder);
-        Application.persistentDataPath = Path.GetFullPath(dataFolder);
+        // The host's folders: an iPhone app keeps its files in Documents, and the editor's project holds StreamingAssets.
+        Application.persistentDataPath = platform == RuntimePlatform.IPhonePlayer ? Path.Combine(Application.dataPath, "Documents") : Application.dataPath;
+        if (platform == RuntimePlatform.WindowsEditor) Directory.CreateDirectory(Path.Combine(Application.dataPath, "StreamingAssets"));
 
         Engine.Scenes["Install"] = InstallScene.Build;
         Engine.Scenes["Story"] = StoryScene.Build;

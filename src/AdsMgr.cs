@@ -7,15 +7,8 @@ using UnityEngine.Advertisements;
 /// </summary>
 public class AdsMgr : MonoBehaviour
 {
-	public static AdsMgr _adsMgr;
-
 	// 광고를 보여준 이유
 	private int _adKind;
-
-	void Awake ()
-	{
-		_adsMgr = this;
-	}
 
 	void ShowAdStart (int _kind)
 	{

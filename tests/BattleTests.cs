@@ -267,6 +267,8 @@ public class BattleTests
             WordDataLoad words = WordDataLoad._wordDataLoad;
             Assert.Equal(string.Concat(Enumerable.Range(5, 5).Select(w => words._wordDataDbKr[w] + "\n\n")), Text(g, "Label_QuestWordJp"));
             Assert.Equal(new[] { 5, 6, 7, 8, 9 }, Enumerable.Range(0, 5).Select(i => g.Get<WordStats>("WordStats_" + i)._wordNum));
+            g.Run("send WordStats_0 BookmarkWord");
+            Assert.True(Active(g, "Popup_SetBookmark"));
             g.Run("click Bn_StartNext", "wait 1");
             Assert.Equal("Scene: Main", g.Run("scene").Trim());
             Assert.Equal(new[] { "1", "5", "9", "3" }, new[] { "SelectStageNum", "MinWordNum", "MaxWordNum", "UserAp" }.Select(g.Pref));

@@ -156,6 +156,9 @@ public class LobbyExtraTests
             Assert.Equal("그래픽 품질", Label(g, "Label_OptionQuality"));
             g.Run("click Bn_LanguageEn");
             Assert.Equal("Romanization", Label(g, "Label_OptionRomanization"));
+            // Back from a battle, the lobby's buttons reach the LanguageDataLoad kept from the first one.
+            g.Run("click Bn_Stage_0", "click Bn_StartStage", "wait 3", "click Bn_Pause", "wait 1", "click Bn_PauseGoIntro", "wait 3", "click Bn_LanguageKr");
+            Assert.Equal("설정", Label(g, "Label_OptionTitle"));
             string links = g.Run("click Bn_Credits", "click Bn_MoreGame");
             Assert.Contains("OpenURL: mailto:support@studio.example?subject=%5BTo%20RalroRio%5D..&body=", links);
             Assert.Contains("OpenURL: market://search?q=pub:RalroRio Studio", links);
@@ -186,19 +189,22 @@ public class LobbyExtraTests
     }
 
     // J15
-    [Fact]
-    public void WordAudioDownloadSavesBundleAndHidesButton()
+    [Theory]
+    [InlineData(RuntimePlatform.Android, "")]
+    [InlineData(RuntimePlatform.IPhonePlayer, "Documents")]
+    [InlineData(RuntimePlatform.WindowsEditor, "StreamingAssets")]
+    public void WordAudioDownloadSavesBundleAndHidesButton(RuntimePlatform platform, string folder)
     {
-        using (Game g = Game.InLobby())
+        using (Game g = Game.InLobby(platform))
         {
             g.Run("click Bn_AssetDown", "click Bn_StartDown");
-            Assert.Equal(File.ReadAllText(Path.Combine(Game.Server, "bundle_wordaudio")), File.ReadAllText(Path.Combine(g.Data, "Bundle_WordAudio")));
+            Assert.Equal(File.ReadAllText(Path.Combine(Game.Server, "bundle_wordaudio")), File.ReadAllText(Path.Combine(g.Data, folder, "Bundle_WordAudio")));
             Assert.Equal("1", g.Pref("WordAudioInstall"));
             Assert.Equal("Done", Label(g, "Label_AssetDownRate"));
             Assert.Equal(1f, g.Get<UISprite>("Gauge_AssetDownRate").fillAmount);
             Assert.False(Active(g, "Bn_AssetDown") || Active(g, "Bn_StartDown"));
             Assert.True(Active(g, "Bn_Close_AssetDown"));
-            Relaunch(g);
+            Relaunch(g, platform);
             Assert.False(Active(g, "Bn_AssetDown"));
         }
     }

@@ -198,17 +198,22 @@ public class LobbyTests
     {
         using (Game g = Game.InLobby())
         {
-            Relaunch(g, "Hero_2", 3, "SelectHero", 2, "MyGold", 1000);
+            Relaunch(g, "Hero_2", 3, "SelectHero", 2, "MyGold", 2200);
             Assert.Equal(new[] { "Percival", "LV.3", "900", "Shield_x1" }, Texts(g, "Label_HeroName", "Label_HeroLv", "Label_HeroBuyCost", "Label_HeroSkill"));
-            g.Run("click Bn_HeroLevelUp", "wait 2");
-            Assert.Equal(new[] { "100", "4", "1" }, Prefs(g, "MyGold", "Hero_2", "DailyAchieve2"));
+            g.Run("click Bn_HeroLevelUp", "wait 1.6");
+            Assert.Equal(new[] { "1300", "4", "1" }, Prefs(g, "MyGold", "Hero_2", "DailyAchieve2"));
             Assert.Equal(new[] { "LV.4", "1,200", "Percival's level becomes Lv.4", "1/2", "LV.4" },
                 Texts(g, "Label_HeroLv", "Label_HeroBuyCost", "LabelInfoLvUpMessage", "Label_AchieveCount_2", "BnHeroSelect_2/Label_HeroSelectLv"));
+            Assert.All(Enumerable.Range(0, 4), i => Assert.True(Shown(g, "Fx_LvUpLabel_" + i)));
+            // The effect hides itself, so the next level-up shows it again.
+            g.Run("wait 2.5");
+            Assert.All(Enumerable.Range(0, 4), i => Assert.False(Shown(g, "Fx_LvUpLabel_" + i)));
+            g.Run("click Bn_HeroLevelUp", "wait 1.6");
             Assert.All(Enumerable.Range(0, 4), i => Assert.True(Shown(g, "Fx_LvUpLabel_" + i)));
 
             g.Run("click Bn_HeroLevelUp");
             Assert.Equal("You don't have enough gold coins or ruby.", Texts(g, "LabelWarningMessage")[0]);
-            Assert.Equal(new[] { "100", "4" }, Prefs(g, "MyGold", "Hero_2"));
+            Assert.Equal(new[] { "100", "5" }, Prefs(g, "MyGold", "Hero_2"));
 
             g.Run("wait 2", "click BnHeroSelect_8", "click Bn_BuyHero");
             Assert.Equal("You don't have enough gold coins or ruby.", Texts(g, "LabelWarningMessage")[0]);

@@ -46,7 +46,7 @@ namespace UnityEngine
 		{
 			foreach (GameObject go in _objects.ToList()) MarkDestroyed(go);
 			_objects.Clear(); _routines.Clear(); _destroyQueue.Clear(); Scenes.Clear(); Errors.Clear();
-			Resources._assets.Clear();
+			Resources._assets.Clear(); AssetBundle._loaded.Clear();
 			_pendingScene = null; _pendingOp = null; _activeScene = ""; _time = 0;
 			_backNext = false; QuitRequested = false; ServerFolder = null;
 			Time.timeScale = 1f; Input._escapeUp = false;
@@ -242,7 +242,8 @@ namespace UnityEngine
 
 		internal static void SendMessage(GameObject go, string name, object value)
 		{
-			if (go._destroyed || !go.activeInHierarchy) return;
+			if (go._destroyed) { Error("MissingReferenceException: SendMessage " + name + " to a destroyed object (" + go.name + ")"); return; }
+			if (!go.activeInHierarchy) return;
 			bool received = false;
 			foreach (MonoBehaviour b in go._components.OfType<MonoBehaviour>().ToList())
 			{

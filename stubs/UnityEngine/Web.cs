@@ -72,7 +72,7 @@ namespace UnityEngine
 	public class AssetBundle : Object
 	{
 		public const string Header = "#StandInAssetBundle";
-		static readonly HashSet<string> _loaded = new HashSet<string>();
+		internal static readonly HashSet<string> _loaded = new HashSet<string>();
 		string[] _assets;
 		string _key;
 
