@@ -81,8 +81,7 @@ public static partial class IntroScene
             b._moveTarget = _panelStageInfo;
             b._moveTargetPosition = new Vector3(0, 1500, 0);
         });
-        GameObject bookmark = Obj("Popup_SetBookmark", _panelStageInfo, false);
-        Obj("Bn_ShowPopupSetBookmark", _panelStageInfo).Add<BN_ObjSetActive>(b => { b._targetObj = bookmark; b._isOn = true; });
+        BookmarkPopup(_panelStageInfo);
         _panelStageInfo.transform.localPosition = new Vector3(0, 1500, 0);
 
         GameObject stageInfoMgr = Obj("StageInfoMgr");
@@ -182,7 +181,11 @@ public static partial class IntroScene
         _popupNewHeroGet = Obj("Popup_NewHeroGet", null, false);
         GameObject newPic = Sprite("Sprite_NewHeroPic", _popupNewHeroGet).gameObject;
         GameObject[] fx = new GameObject[4];
-        for (int i = 0; i < 4; i++) fx[i] = Label("Fx_LvUpLabel_" + i, null, false).gameObject.Add<AutoDisable>(a => a._delayTime = 2f).gameObject;
+        for (int i = 0; i < 4; i++)
+        {
+            fx[i] = Label("Fx_LvUpLabel_" + i, null, false).gameObject;
+            fx[i].Add<AutoDisable>(a => a._delayTime = 2f);
+        }
         Button("Bn_HeroLevelUp", null, heroListMgr, "HeroLevelUp");
         heroListMgr.Add<HeroListMgr>(h =>
         {

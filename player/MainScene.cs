@@ -106,8 +106,7 @@ public static class MainScene
             int index = i;
             Obj("WordStats_" + i, next).Add<WordStats>(w => w._indexNum = index);
         }
-        GameObject bookmark = Obj("Popup_SetBookmark", next, false);
-        Obj("Bn_ShowPopupSetBookmark", next).Add<BN_ObjSetActive>(b => { b._targetObj = bookmark; b._isOn = true; });
+        BookmarkPopup(next);
         Label("Label_QuestWordJp", next);
         Label("Label_QuestWordKr", next);
         Button("Bn_StartNext", next, system, "StartNextScene");

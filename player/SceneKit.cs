@@ -66,6 +66,13 @@ public static class SceneKit
         return go;
     }
 
+    /// <summary>The bookmark popup of a panel listing WordStats, and the button WordStats.BookmarkWord taps to show it.</summary>
+    public static void BookmarkPopup(GameObject panel)
+    {
+        GameObject popup = Obj("Popup_SetBookmark", panel, false);
+        Obj("Bn_ShowPopupSetBookmark", panel).Add<BN_ObjSetActive>(b => { b._targetObj = popup; b._isOn = true; });
+    }
+
     /// <summary>A disabled PreLoading that loads the scene once enabled.</summary>
     public static PreLoading PreLoading(string name, string scene)
     {
