@@ -15,7 +15,7 @@ public static partial class IntroScene
     {
         Obj("HeroStateMgr").Add<HeroStateMgr>();
         Obj("SystemStateMgr").Add<SystemStateMgr>();
-        Obj("WordDataLoad").Add<WordDataLoad>(w => w._lastTextIdNum = Player.LastWordId);
+        Obj("WordDataLoad").Add<WordDataLoad>(w => { w._wordXmlData = Text("WordData.xml"); w._lastTextIdNum = Player.LastWordId; });
         Obj("ApMgr").Add<ApMgr>();
         Sounds(11);
         PreLoading("PreLoading", "Main");

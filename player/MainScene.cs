@@ -14,7 +14,7 @@ public static class MainScene
     {
         Obj("HeroStateMgr").Add<HeroStateMgr>();
         Obj("SystemStateMgr").Add<SystemStateMgr>();
-        Obj("WordDataLoad").Add<WordDataLoad>(w => w._lastTextIdNum = Player.LastWordId);
+        Obj("WordDataLoad").Add<WordDataLoad>(w => { w._wordXmlData = Text("WordData.xml"); w._lastTextIdNum = Player.LastWordId; });
         Sounds(11);
         Obj("DailyAchieveMgr").Add<DailyAchieveMgr>();
         PreLoading("PreLoading_Main", "Main");

@@ -33,7 +33,8 @@ public class AssetBundleDownMgr : MonoBehaviour {
             _progressText.text = m_CurrentValue.ToString();
             yield return null;
         }
-        if (!string.IsNullOrEmpty(download.error))
+        // Bytes that are no bundle are an error too.
+        if (!string.IsNullOrEmpty(download.error) || download.assetBundle == null)
         {
             Debug.Log("error!");
             // Success and error both report to the audio manager, so this downloader serves only
@@ -52,5 +53,6 @@ public class AssetBundleDownMgr : MonoBehaviour {
             Debug.Log("Download Done!!");
             AssetBundleAudioMgr._assetBundleAudioMgr.BundleDownAudioComplete();
         }
+        download.Dispose();
     }
 }

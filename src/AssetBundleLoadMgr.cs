@@ -38,9 +38,8 @@ public class AssetBundleLoadMgr : MonoBehaviour {
 
     public Texture2D LoadedAssetBundleTexture(string _fileName, string _prefabName)
     {
-        // This placeholder is overwritten or dropped; the result is either the bundle's texture or
-        // null.
-        Texture2D texture = new Texture2D(4, 4);
+        // The result is either the bundle's texture or null.
+        Texture2D texture = null;
         AssetBundle asseteBundle;
         Texture2D load;
         string path = PathForDocumentsMgr.pathForDocumentsFile(_fileName);
@@ -64,7 +63,7 @@ public class AssetBundleLoadMgr : MonoBehaviour {
 
     public AudioClip LoadedAssetBundleAudio(string _fileName, string _prefabName)
     {
-        AudioClip _audioClip = new AudioClip();
+        AudioClip _audioClip = null;
         AssetBundle asseteBundle;
         AudioClip load;
         string path = PathForDocumentsMgr.pathForDocumentsFile(_fileName);

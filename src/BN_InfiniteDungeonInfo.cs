@@ -26,7 +26,7 @@ public class BN_InfiniteDungeonInfo : MonoBehaviour {
         // Score is shown before the lock check, which then hides it for locked stages.
         _labelBestScore.text = _stageScore.ToString();   //스테이지 점수.
 
-        if (_stageClear == -1)  //스테이지 잠금.
+        if (_stageClear <= -1)  //스테이지 잠금.
         {
             _imgLock.SetActive(true);
             transform.GetComponent<UISprite>().color = new Color(0.7f, 0.7f, 0.7f);

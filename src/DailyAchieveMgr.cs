@@ -115,6 +115,7 @@ public class DailyAchieveMgr : MonoBehaviour {
 		}
 
 		_nowCount [4] = _cntComplete;
+		_isAchieveComplete [4] = false;
 
 		_dailyAchieveBn[4].GetComponent<UISprite>().color = new Color(0.7f,0.7f,0.7f);
 

@@ -43,8 +43,8 @@ public class LanguageDataLoad : MonoBehaviour {
             DontDestroyOnLoad(transform.gameObject);
             _languageDataLoad = this;
 
-            //기기의 기본 언어설정을 불러온다
-            _currentLanguage = Application.systemLanguage.ToString();//영어구문
+            // The language chosen in the options, else the device's.
+            _currentLanguage = PlayerPrefs.GetString("CurrentLanguage", Application.systemLanguage.ToString());
 
             //기기의 기본언어설정이 게임에서 지원하는 언어인지 확인하고
             //지원하지 않는 언어라면 영어로 설정을 변경해준다.

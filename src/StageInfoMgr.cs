@@ -253,11 +253,11 @@ public class StageInfoMgr : MonoBehaviour
 
         for(int i = 0; i < lastStageNumGroup.Length; i++)
         {
-            // Clearing a group's last stage writes key "Stage_10000" + i, which for i 0..3 is
+            // Clearing a group's last stage opens key "Stage_10000" + i, which for i 0..3 is
             // "Stage_100000".."Stage_100003", the keys the endless-dungeon buttons read below.
             if(PlayerPrefs.GetInt("Stage_" + lastStageNumGroup[i]) > 0)
             {
-                PlayerPrefs.SetInt("Stage_10000" + i, 0);
+                if(PlayerPrefs.GetInt("Stage_10000" + i) < 0) PlayerPrefs.SetInt("Stage_10000" + i, 0);
                 // Index 3 is the fifth lock icon (E); clearing the last stage of any group hides
                 // it.
                 _iconLockStage[3].SetActive(false);

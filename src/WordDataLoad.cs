@@ -55,9 +55,9 @@ public class WordDataLoad : MonoBehaviour
 	public void WordDataRead ( TextAsset _wordData, string _languageId )
 	{
 		XmlDocument _worldDataDb = new XmlDocument();
-		// Parses the text stored under the PlayerPrefs key WordData; it must be set before this
-		// Awake runs.
-		_worldDataDb.LoadXml( PlayerPrefs.GetString("WordData"));
+		// Parses the text stored under the PlayerPrefs key WordData, or the given asset while none
+		// is stored.
+		_worldDataDb.LoadXml( PlayerPrefs.HasKey("WordData") ? PlayerPrefs.GetString("WordData") : _wordData.text);
 
 		for ( int i = 0; i < _lastTextIdNum; i++ )
 		{

@@ -173,13 +173,14 @@ public class LobbyExtraTests
     }
 
     [Fact]
-    public void RomanizationSettingIsKeptAndOnlyZeroOrOneToggles()
+    public void RomanizationAndLanguageAreKeptAndOnlyZeroOrOneToggles()
     {
         using (Game g = Game.InLobby())
         {
-            g.Run("click Bn_Romanization");
+            g.Run("click Bn_Romanization", "click Bn_LanguageKr");
             Relaunch(g);
             Assert.Equal("0", g.Pref("Romanization"));
+            Assert.Equal("설정", Label(g, "Label_OptionTitle"));
             Assert.False(Active(g, "CheckMark_Romanization"));
             PlayerPrefs.SetInt("Romanization", 2);
             g.Run("click Bn_Romanization");
@@ -223,6 +224,11 @@ public class LobbyExtraTests
             Assert.True(g.Get<BoxCollider>("Bn_StartDown").enabled);
             Assert.Equal(1f, g.Get<UISprite>("Bn_StartDown").color.g);
             Assert.False(Active(g, "Gauge_AssetDownRate") || Active(g, "Label_AssetDownRate"));
+            Assert.Null(g.Pref("WordAudioInstall"));
+            // A file that is no bundle is an error too.
+            File.WriteAllText(Path.Combine(Engine.ServerFolder, "bundle_wordaudio"), "not a bundle");
+            g.Run("click Bn_StartDown");
+            Assert.True(Active(g, "Bn_Close_AssetDown") && g.Get<BoxCollider>("Bn_StartDown").enabled);
             Assert.Null(g.Pref("WordAudioInstall"));
 
             Engine.ServerFolder = Game.Server;

@@ -109,6 +109,9 @@ public class LobbyTests
 
             g.Run("click Bn_InfiniteDungeonD");
             Assert.Equal("You can enter after clearing\nLevel 4 dungeon.", Texts(g, "LabelWarningMessage")[0]);
+            // A saved clear value outlives the next lobby.
+            Relaunch(g, "Stage_100000", 2);
+            Assert.Equal("2", g.Pref("Stage_100000"));
         }
     }
 

@@ -40,7 +40,8 @@ namespace UnityEngine
 		public bool isDone { get { return true; } }
 		public float progress { get { return 1f; } }
 		public string text { get { return Encoding.UTF8.GetString(bytes); } }
-		public AssetBundle assetBundle { get { return AssetBundle.FromBytes(bytes, url); } }
+		AssetBundle _assetBundle;
+		public AssetBundle assetBundle { get { return _assetBundle ?? (_assetBundle = AssetBundle.FromBytes(bytes, url)); } }
 
 		public WWW(string url)
 		{
