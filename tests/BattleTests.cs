@@ -74,7 +74,6 @@ public class BattleTests
 
     static Vector3 At(Game g, string name) { return g.Obj(name).transform.localPosition; }
 
-    // J21
     [Fact]
     public void NormalStageWonWithoutAHit()
     {
@@ -98,7 +97,6 @@ public class BattleTests
         }
     }
 
-    // J21 rules
     [Fact]
     public void StarsFollowTheHitsTakenAndAreNeverLowered()
     {
@@ -123,7 +121,6 @@ public class BattleTests
         }
     }
 
-    // J21 rules
     [Fact]
     public void WrongAnswersAndTimeOutsHurtQuickRightOnesAreCritical()
     {
@@ -153,7 +150,6 @@ public class BattleTests
         }
     }
 
-    // J21 rules
     [Fact]
     public void ShieldBlocksButCountsAndRebirthBringsBackHalf()
     {
@@ -176,7 +172,6 @@ public class BattleTests
         }
     }
 
-    // J22
     [Fact]
     public void DefeatContinuesForARubyOrAnAdThenGivesUp()
     {
@@ -209,7 +204,6 @@ public class BattleTests
         }
     }
 
-    // J23
     [Fact]
     public void EndlessRunPaysPerRightAnswerAndTheAdDoublesIt()
     {
@@ -237,7 +231,6 @@ public class BattleTests
         }
     }
 
-    // J23 rules
     [Fact]
     public void EndlessShieldKeepsTheRunAndNoScoreKeepsTheRecord()
     {
@@ -255,7 +248,6 @@ public class BattleTests
         }
     }
 
-    // J24
     [Fact]
     public void NextStagePreviewsItsWordsAndStartsWithOneLessEnergy()
     {
@@ -276,7 +268,6 @@ public class BattleTests
         }
     }
 
-    // J24 rules
     [Fact]
     public void PauseRetryRatingPromptLobbyAndQuit()
     {

@@ -14,7 +14,6 @@ public class LobbyExtraTests
         g.Run("wait 1");
     }
 
-    // J11
     [Fact]
     public void MailboxListsPostsAndPaysEachOnce()
     {
@@ -64,7 +63,6 @@ public class LobbyExtraTests
         }
     }
 
-    // J12
     [Fact]
     public void MiniGameCountsStrikesAndPaysOnDeath()
     {
@@ -117,7 +115,6 @@ public class LobbyExtraTests
         }
     }
 
-    // J13
     [Fact]
     public void HangulLessonShowsFortyLettersAndHidesArrowOnceSeen()
     {
@@ -139,7 +136,6 @@ public class LobbyExtraTests
         }
     }
 
-    // J14
     [Fact]
     public void OptionsVersionRomanizationLanguageLinksQualityAndDataSave()
     {
@@ -189,7 +185,6 @@ public class LobbyExtraTests
         }
     }
 
-    // J15
     [Theory]
     [InlineData(RuntimePlatform.Android, "")]
     [InlineData(RuntimePlatform.IPhonePlayer, "Documents")]
@@ -239,7 +234,6 @@ public class LobbyExtraTests
         }
     }
 
-    // J16
     [Fact]
     public void LeaderboardsConnectSubmitAndAchievements()
     {
@@ -261,7 +255,6 @@ public class LobbyExtraTests
         }
     }
 
-    // J17
     [Fact]
     public void BackKeyClosesStageInfoThenScreenThenOpensPause()
     {
@@ -306,7 +299,6 @@ public class LobbyExtraTests
         }
     }
 
-    // J20
     [Fact]
     public void SceneHelpersMoveHideKeepAndCamera()
     {
