@@ -8,7 +8,7 @@ using System.Collections;
 public class InstallMgr : MonoBehaviour
 {
     private PreLoading _goIntro;
-    private PreLoading _goStroy;
+    private PreLoading _goStory;
     private bool _isFirstPlay;
 
     public UILabel _labelLoadingInfo;
@@ -24,7 +24,7 @@ public class InstallMgr : MonoBehaviour
     {
         _isFirstPlay = false;
         _goIntro = GameObject.Find("PreLoading_Intro").GetComponent<PreLoading>();
-        _goStroy = GameObject.Find("PreLoading_Story").GetComponent<PreLoading>();
+        _goStory = GameObject.Find("PreLoading_Story").GetComponent<PreLoading>();
         _onInstall = false;
         _onWebData = false;
         _onComplete = false;
@@ -35,10 +35,10 @@ public class InstallMgr : MonoBehaviour
     {
         yield return new WaitForSeconds(0.1f);
 
-        // A missing Install key means first run. FirstDataCreat sets _onInstall itself.
+        // A missing Install key means first run. FirstDataCreate sets _onInstall itself.
         if (PlayerPrefs.HasKey("Install") == false)
         {
-            FirstDataCreat();
+            FirstDataCreate();
             _isFirstPlay = true;
             CheckStateData();
         }
@@ -73,7 +73,7 @@ public class InstallMgr : MonoBehaviour
         // A first run goes to the story; later runs go to the intro.
         if (_isFirstPlay)
         {
-            _goStroy.enabled = true;
+            _goStory.enabled = true;
         }
         else
         {
@@ -98,7 +98,7 @@ public class InstallMgr : MonoBehaviour
         else
         {
             Debug.Log("Need Update!!!!!!");
-            // The new version is stored only with the new data in NewStateDateSave, so it advances
+            // The new version is stored only with the new data in NewStateDataSave, so it advances
             // only when data arrives.
             _tempVersion = _valueVersion;
             _labelLoadingInfo.text = "It's updating the data.";
@@ -106,7 +106,7 @@ public class InstallMgr : MonoBehaviour
         }
     }
 
-    void NewStateDateSave(string _value)
+    void NewStateDataSave(string _value)
     {
         PlayerPrefs.SetString("WordData", _value);
         PlayerPrefs.SetInt("WordDataVersion", _tempVersion);
@@ -120,7 +120,7 @@ public class InstallMgr : MonoBehaviour
         _onWebData = true;
     }
 
-    void FirstDataCreat()
+    void FirstDataCreate()
     {
         _labelLoadingInfo.text = "It's creating new data.";
         PlayerPrefs.SetInt("WordDataVersion", 0);

@@ -90,7 +90,7 @@ public class IntroMgr : MonoBehaviour
         CallHeroObject();
         // Runs after UpdateMyAsset and CallHeroObject, so the other managers see gold, gems and
         // hero fields already loaded.
-        StageInfoMgr._stageInfoMgr.CreatStageBn();
+        StageInfoMgr._stageInfoMgr.CreateStageBn();
         DailyAchieveMgr._dailyAchieveMgr.SendMessage("DailyAchieveMgrStart");
 
         #region BGM Sound Play!

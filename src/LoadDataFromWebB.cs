@@ -3,7 +3,7 @@ using System.Collections;
 
 /// <summary>
 /// Version or data download, picked by _what: 0 sends the text to CheckStateDataVersion, 1 to
-/// NewStateDateSave.
+/// NewStateDataSave.
 /// </summary>
 public class LoadDataFromWebB : MonoBehaviour {
 
@@ -71,7 +71,7 @@ public class LoadDataFromWebB : MonoBehaviour {
                 if (_what == 0)
                     GameObject.Find("InstallMgr").SendMessage("CheckStateDataVersion", _dataText);
                 else if (_what == 1)
-                    GameObject.Find("InstallMgr").SendMessage("NewStateDateSave", _dataText);
+                    GameObject.Find("InstallMgr").SendMessage("NewStateDataSave", _dataText);
             }
             else
             {

@@ -26,7 +26,7 @@ public class StageInfoMgr : MonoBehaviour
 	
 	
     /// <summary>
-    /// Global stage counter shared by all four pages; it is never reset, so CreatStageBn must run
+    /// Global stage counter shared by all four pages; it is never reset, so CreateStageBn must run
     /// once per instance or stage numbers and PlayerPrefs keys shift.
     /// </summary>
     int _i;           // stage number, counted on through all pages
@@ -82,7 +82,7 @@ public class StageInfoMgr : MonoBehaviour
     {
     }
     
-    public void CreatStageBn()
+    public void CreateStageBn()
     {
         // Page A chains into B, C and D, so stage numbers stay continuous; the endless page and
         // clear rates must follow, since they read the saved results and the totals summed here.
