@@ -40,8 +40,8 @@ public class SystemMgr : MonoBehaviour
 	private UILabel _labelLvUpInfo;
 	public GameObject[] _answerBn;
 	private UILabel[] _labelAnswerBn;
-	private Vector3[] _answerBnPostion;
-	private Vector3[] _randomAnswerBnPostion;
+	private Vector3[] _answerBnPosition;
+	private Vector3[] _randomAnswerBnPosition;
 	
 	private GameObject _answerTimer;
 
@@ -152,8 +152,8 @@ public class SystemMgr : MonoBehaviour
 		_systemMgr = this;
 		_answerBn = new GameObject[4];
 		_labelAnswerBn = new UILabel[4];
-		_answerBnPostion = new Vector3[4];
-		_randomAnswerBnPostion = new Vector3[4];
+		_answerBnPosition = new Vector3[4];
+		_randomAnswerBnPosition = new Vector3[4];
 
 		_labelScore = GameObject.Find("Label_Score").GetComponent<UILabel>();
 		_labelJudgment = GameObject.Find("Label_Judgment").GetComponent<UILabel>();
@@ -187,7 +187,7 @@ public class SystemMgr : MonoBehaviour
 			_answerBn[i] = GameObject.Find("Bn_Ex" + i);
 			_labelAnswerBn[i] = GameObject.Find ("Label_Ex" + i).GetComponent<UILabel>();
 			_labelAnswerBn[i].text = string.Empty;
-			_answerBnPostion[i] = _answerBn[i].transform.localPosition;
+			_answerBnPosition[i] = _answerBn[i].transform.localPosition;
 		}
 		
 		// Hp 게이지
@@ -361,7 +361,7 @@ public class SystemMgr : MonoBehaviour
 		_labelQuestion.text = SplitWordQuestion(WordDataLoad._wordDataLoad._wordDataDbKr[_questionNum]);
 		
 		// 배열 순서를 무작위로 정렬
-		ReshufflePostion();
+		ReshufflePosition();
 		
 		// 답변버튼 사이클
 		if(_questionNum == 0 || _questionNum == 1)
@@ -370,7 +370,7 @@ public class SystemMgr : MonoBehaviour
 			{
 				_answerBn[i].GetComponent<BN_SendMessageWithInt>()._value = (_questionNum + i);
 				_labelAnswerBn[i].text = SplitWordAnswer(WordDataLoad._wordDataLoad._wordDataDbJp[_questionNum + i]);
-				_answerBn[i].transform.localPosition = _randomAnswerBnPostion[i];
+				_answerBn[i].transform.localPosition = _randomAnswerBnPosition[i];
 			}
 		}
 		else if(_questionNum == _lastWordNum)
@@ -379,7 +379,7 @@ public class SystemMgr : MonoBehaviour
 			{
 				_answerBn[i].GetComponent<BN_SendMessageWithInt>()._value = (_questionNum - i);
 				_labelAnswerBn[i].text = SplitWordAnswer(WordDataLoad._wordDataLoad._wordDataDbJp[_questionNum - i]);
-				_answerBn[i].transform.localPosition = _randomAnswerBnPostion[i];
+				_answerBn[i].transform.localPosition = _randomAnswerBnPosition[i];
 			}
 		}
 		else if(_questionNum > 1 && _questionNum < _lastWordNum)
@@ -392,19 +392,19 @@ public class SystemMgr : MonoBehaviour
 				{
 					_answerBn[i].GetComponent<BN_SendMessageWithInt>()._value = (_questionNum);
 					_labelAnswerBn[i].text = SplitWordAnswer(WordDataLoad._wordDataLoad._wordDataDbJp[_questionNum]);
-					_answerBn[i].transform.localPosition = _randomAnswerBnPostion[i];
+					_answerBn[i].transform.localPosition = _randomAnswerBnPosition[i];
 				}
 				else if(i == 1 || i == 2)
 				{
 					_answerBn[i].GetComponent<BN_SendMessageWithInt>()._value = (_questionNum - i);
 					_labelAnswerBn[i].text = SplitWordAnswer(WordDataLoad._wordDataLoad._wordDataDbJp[_questionNum - i]);
-					_answerBn[i].transform.localPosition = _randomAnswerBnPostion[i];
+					_answerBn[i].transform.localPosition = _randomAnswerBnPosition[i];
 				}
 				else if(i == 3)
 				{
 					_answerBn[i].GetComponent<BN_SendMessageWithInt>()._value = (_questionNum + 1);
 					_labelAnswerBn[i].text = SplitWordAnswer(WordDataLoad._wordDataLoad._wordDataDbJp[_questionNum + 1]);
-					_answerBn[i].transform.localPosition = _randomAnswerBnPostion[i];
+					_answerBn[i].transform.localPosition = _randomAnswerBnPosition[i];
 				}
 			}
 		}
@@ -459,7 +459,7 @@ public class SystemMgr : MonoBehaviour
 			}
 			else
 			{
-				InCorrectJudgment();
+				IncorrectJudgment();
 			}
 		}
 	}
@@ -474,7 +474,7 @@ public class SystemMgr : MonoBehaviour
 		StartCoroutine(AttackAction(true));
 	}
 	
-	void InCorrectJudgment()
+	void IncorrectJudgment()
 	{
 		_labelJudgment.text = "[ff0000]Wrong";
 		EffectSoundPlay(3);
@@ -484,7 +484,7 @@ public class SystemMgr : MonoBehaviour
 	
 	void TimeOver ()
 	{
-		// if wating
+		// if waiting
 		if(_isWait == true)
 		{
 			_doneAnswer = true;
@@ -934,7 +934,7 @@ public class SystemMgr : MonoBehaviour
 	/// Fisher–Yates shuffle: each slot swaps with a random slot at or after it, since the int upper
 	/// bound is exclusive.
 	/// </summary>
-	void ReshufflePostion()
+	void ReshufflePosition()
 	{
 		int[] _array = {0, 1, 2, 3};
 		
@@ -950,10 +950,10 @@ public class SystemMgr : MonoBehaviour
 		
 		Debug.Log (_array[0] + "/" + _array[1] + "/" + _array[2] + "/" + _array[3]);
 		
-		_randomAnswerBnPostion[0] = _answerBnPostion[_array[0]];
-		_randomAnswerBnPostion[1] = _answerBnPostion[_array[1]];
-		_randomAnswerBnPostion[2] = _answerBnPostion[_array[2]];
-		_randomAnswerBnPostion[3] = _answerBnPostion[_array[3]];
+		_randomAnswerBnPosition[0] = _answerBnPosition[_array[0]];
+		_randomAnswerBnPosition[1] = _answerBnPosition[_array[1]];
+		_randomAnswerBnPosition[2] = _answerBnPosition[_array[2]];
+		_randomAnswerBnPosition[3] = _answerBnPosition[_array[3]];
 	}
 	
 	void StageRewardGoldCount ()
