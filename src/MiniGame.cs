@@ -46,7 +46,7 @@ public class MiniGame : MonoBehaviour {
         _bnStart.SetActive(true);
         _heroBox.SetActive(true);
         _monDeathCount = 0;
-        MonDeathCountLableUpdate();
+        MonDeathCountLabelUpdate();
     }
 
     private void GameStart()
@@ -139,7 +139,7 @@ public class MiniGame : MonoBehaviour {
         if (_onGame)
         {
             _monDeathCount++;
-            MonDeathCountLableUpdate();
+            MonDeathCountLabelUpdate();
             _heroAni.Play("Attack_b");
 
             GameObject _clone = Instantiate(_fxHitLabel) as GameObject;
@@ -151,7 +151,7 @@ public class MiniGame : MonoBehaviour {
         }
     }
 
-    private void MonDeathCountLableUpdate()
+    private void MonDeathCountLabelUpdate()
     {
         _labelMonDeathCount.text = _monDeathCount.ToString();
     }
@@ -178,14 +178,14 @@ public class MiniGame : MonoBehaviour {
     {
         if (_monDeathCount > 0)
         {
-            // The payout is 1 gold per kill, though the variable is named for gems.
-            int _getEventRuby = _monDeathCount;
-            IntroMgr._introMgr.SubmitGold(_getEventRuby);
-            _rewardGroup.GetComponent<UILabel>().text = _getEventRuby.ToString("###,###");
-            float _lableWid = _rewardGroup.GetComponent<UILabel>().printedSize.x;
+            // The payout is 1 gold per kill.
+            int _getGold = _monDeathCount;
+            IntroMgr._introMgr.SubmitGold(_getGold);
+            _rewardGroup.GetComponent<UILabel>().text = _getGold.ToString("###,###");
+            float _labelWid = _rewardGroup.GetComponent<UILabel>().printedSize.x;
             // The gold icon sits 50 units left of the label's left edge, since the label is
             // centred.
-            _iconGold.transform.localPosition = new Vector3(_lableWid * -0.5f - 50f, 0, 0);
+            _iconGold.transform.localPosition = new Vector3(_labelWid * -0.5f - 50f, 0, 0);
             _rewardGroup.SetActive(true);
             // Saves the new best, but _highScore itself is updated only when GameReset reads it
             // back.
