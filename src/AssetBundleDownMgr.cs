@@ -23,14 +23,14 @@ public class AssetBundleDownMgr : MonoBehaviour {
     //작업시작.
     IEnumerator DownloadAndProgressGo(string _bundleURL, string _fileName, UILabel _progressText)
     {
-        float m_CurrentValue = 0.0f;
+        float currentValue = 0.0f;
         WWW download = new WWW(_bundleURL);
         while (!download.isDone)
         {
             // progress runs 0 to 1; scaled to the 0 to 100 number the audio manager's Update
             // parses.
-            m_CurrentValue = (download.progress) * 100f;
-            _progressText.text = m_CurrentValue.ToString();
+            currentValue = (download.progress) * 100f;
+            _progressText.text = currentValue.ToString();
             yield return null;
         }
         // Bytes that are no bundle are an error too.
@@ -45,11 +45,11 @@ public class AssetBundleDownMgr : MonoBehaviour {
         {
             // Reading assetBundle loads the bundle in memory; it is released below with
             // Unload(false) after the raw bytes are saved.
-            AssetBundle asseteBundle = download.assetBundle;
-            byte[] asseteBundleBytes = download.bytes;
-            File.WriteAllBytes(PathForDocumentsMgr.pathForDocumentsFile(_fileName), asseteBundleBytes);
+            AssetBundle assetBundle = download.assetBundle;
+            byte[] assetBundleBytes = download.bytes;
+            File.WriteAllBytes(PathForDocumentsMgr.pathForDocumentsFile(_fileName), assetBundleBytes);
             _progressText.text = "100";
-            asseteBundle.Unload(false);
+            assetBundle.Unload(false);
             Debug.Log("Download Done!!");
             AssetBundleAudioMgr._assetBundleAudioMgr.BundleDownAudioComplete();
         }

@@ -15,24 +15,24 @@ public class AssetBundleLoadMgr : MonoBehaviour {
     //================================
     public GameObject LoadedAssetBundleObject(string _fileName, string _prefabName)
     {
-        AssetBundle asseteBundle;
+        AssetBundle assetBundle;
         GameObject obj;
         string path = PathForDocumentsMgr.pathForDocumentsFile(_fileName);
-        asseteBundle = AssetBundle.LoadFromFile(path);
-        if (asseteBundle == null)
+        assetBundle = AssetBundle.LoadFromFile(path);
+        if (assetBundle == null)
         {
             Debug.Log("Failed to load AssetBundle!");
             return null;
         }
-        obj = asseteBundle.LoadAsset<GameObject>(_prefabName);
+        obj = assetBundle.LoadAsset<GameObject>(_prefabName);
         if (obj == null)
         {
             Debug.Log("No Prefab!");
-            asseteBundle.Unload(false);
+            assetBundle.Unload(false);
             return null;
         }
         // Unload(false) releases the bundle but keeps the loaded asset usable by the caller.
-        asseteBundle.Unload(false);
+        assetBundle.Unload(false);
         return obj;
     }
 
@@ -40,50 +40,50 @@ public class AssetBundleLoadMgr : MonoBehaviour {
     {
         // The result is either the bundle's texture or null.
         Texture2D texture = null;
-        AssetBundle asseteBundle;
+        AssetBundle assetBundle;
         Texture2D load;
         string path = PathForDocumentsMgr.pathForDocumentsFile(_fileName);
-        asseteBundle = AssetBundle.LoadFromFile(path);
-        if (asseteBundle == null)
+        assetBundle = AssetBundle.LoadFromFile(path);
+        if (assetBundle == null)
         {
             Debug.Log("Failed to load AssetBundle!");
             return null;
         }
-        load = asseteBundle.LoadAsset<Texture2D>(_prefabName);
+        load = assetBundle.LoadAsset<Texture2D>(_prefabName);
         if (load == null)
         {
             Debug.Log("No Prefab!");
-            asseteBundle.Unload(false);
+            assetBundle.Unload(false);
             return null;
         }
         texture = load;
-        asseteBundle.Unload(false);
+        assetBundle.Unload(false);
         return texture;
     }
 
     public AudioClip LoadedAssetBundleAudio(string _fileName, string _prefabName)
     {
         AudioClip _audioClip = null;
-        AssetBundle asseteBundle;
+        AssetBundle assetBundle;
         AudioClip load;
         string path = PathForDocumentsMgr.pathForDocumentsFile(_fileName);
         // LoadFromFile fails if the same bundle is still loaded, which is why every path unloads
         // before returning.
-        asseteBundle = AssetBundle.LoadFromFile(path);
-        if (asseteBundle == null)
+        assetBundle = AssetBundle.LoadFromFile(path);
+        if (assetBundle == null)
         {
             Debug.Log("Failed to load AssetBundle!");
             return null;
         }
-        load = asseteBundle.LoadAsset<AudioClip>(_prefabName);
+        load = assetBundle.LoadAsset<AudioClip>(_prefabName);
         if (load == null)
         {
             Debug.Log("No Prefab!");
-            asseteBundle.Unload(false);
+            assetBundle.Unload(false);
             return null;
         }
         _audioClip = load;
-        asseteBundle.Unload(false);
+        assetBundle.Unload(false);
         return _audioClip;
     }
 }

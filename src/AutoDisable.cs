@@ -11,11 +11,11 @@ public class AutoDisable : MonoBehaviour {
     //=================================
     void OnEnable()
     {
-        StartCoroutine(AutoDestroyStart());
+        StartCoroutine(AutoDisableStart());
     }
 
     //============================
-    IEnumerator AutoDestroyStart()
+    IEnumerator AutoDisableStart()
     {
         yield return new WaitForSeconds(_delayTime);
         // With _useTween, tweens are rewound and enabled before hiding, so they play from the

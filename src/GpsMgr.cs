@@ -61,9 +61,9 @@ public class GpsMgr : MonoBehaviour {
         SA_StatusBar.text = "Showing Leader Boards UI";
     }
 
-    void showLeaderBoard(string _lederBoardName) {
-        SA_Singleton<GooglePlayManager>.Instance.showLeaderBoard(_lederBoardName);
-        SA_StatusBar.text = "Shwoing Leader Board UI for " + _lederBoardName;
+    void showLeaderBoard(string _leaderBoardName) {
+        SA_Singleton<GooglePlayManager>.Instance.showLeaderBoard(_leaderBoardName);
+        SA_StatusBar.text = "Shwoing Leader Board UI for " + _leaderBoardName;
     }
     /// <summary>
     /// When not connected, connect() is started and scores are submitted right away, without
@@ -89,9 +89,9 @@ public class GpsMgr : MonoBehaviour {
         showLeaderBoardsUI();
 	}
 
-    void submitScore(string _lederBoardName, long _score) {
-        SA_Singleton<GooglePlayManager>.Instance.SubmitScore(_lederBoardName, _score);
-        SA_StatusBar.text = "Score " + _score.ToString() + " Submited for " + _lederBoardName;
+    void submitScore(string _leaderBoardName, long _score) {
+        SA_Singleton<GooglePlayManager>.Instance.SubmitScore(_leaderBoardName, _score);
+        SA_StatusBar.text = "Score " + _score.ToString() + " Submited for " + _leaderBoardName;
     }
 
 	/// <summary>

@@ -94,27 +94,27 @@ public class LanguageDataLoad : MonoBehaviour {
 
     private void IsLanguageSupport()//지원하지 않는 기기의 국가설정일 경우 대응
     {
-        bool _isCsc = false;
+        bool _isSupported = false;
 
         for (int i = 0; i < _languageKind.Count; i++)
         {
             if (_currentLanguage == _languageKind[i])
             {
-                _isCsc = true;
+                _isSupported = true;
             }
         }
 
         // Device languages outside the list fall back to English.
-        if (!_isCsc)
+        if (!_isSupported)
         {
             _currentLanguage = "English";
         }
     }
 
-    private void ChangeLanguage(string _cord)//게임 세팅화면에서 언어 선택사항을 변경하는 코드
+    private void ChangeLanguage(string _code)//게임 세팅화면에서 언어 선택사항을 변경하는 코드
     {
-        Debug.Log(_cord);
-        switch (_cord)
+        Debug.Log(_code);
+        switch (_code)
         {
             case "en":
                 PlayerPrefs.SetString("CurrentLanguage", "English");

@@ -12,7 +12,7 @@ public class PopupInfo_Stage : MonoBehaviour {
 	private UILabel _labelQuestWordKr;
 	private UILabel _labelQuestInfinite;
 	
-	private GameObject _label_QuestInfinite_Rule;
+	private GameObject _labelQuestInfiniteRule;
 	
 	private string _infiniteDungeonMessageA = "All questions of Level 1\nwill appear";
 	private string _infiniteDungeonMessageB = "All questions of Level 2\nwill appear";
@@ -35,7 +35,7 @@ public class PopupInfo_Stage : MonoBehaviour {
 		_labelQuestWordKr = GameObject.Find("Label_QuestWordKr").GetComponent<UILabel>();
 		_labelQuestInfinite = GameObject.Find("Label_QuestInfinite").GetComponent<UILabel>();
 		
-		_label_QuestInfinite_Rule = GameObject.Find("Label_QuestInfinite_Rule");
+		_labelQuestInfiniteRule = GameObject.Find("Label_QuestInfinite_Rule");
 	}
 	
 	public void ShowStageInfo(int _minWordNum, int _maxWordNum) {
@@ -45,7 +45,7 @@ public class PopupInfo_Stage : MonoBehaviour {
 		_labelQuestWordKr.text = "\n";
 		_labelQuestInfinite.text = string.Empty;
 		
-		_label_QuestInfinite_Rule.SetActive(false);
+		_labelQuestInfiniteRule.SetActive(false);
 		
 		// The range is inclusive, so min 10 and max 14 gives 5 words; more than 5 overruns the
 		// five WordStats slots below.
@@ -72,7 +72,7 @@ public class PopupInfo_Stage : MonoBehaviour {
 		_labelQuestWordKr.text = string.Empty;
 		_labelQuestInfinite.text = string.Empty;
 		
-		_label_QuestInfinite_Rule.SetActive(true);
+		_labelQuestInfiniteRule.SetActive(true);
 		
 		// Only stage numbers 100000 to 100003 get a message; any other number leaves the rule
 		// label empty.

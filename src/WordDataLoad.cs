@@ -54,17 +54,17 @@ public class WordDataLoad : MonoBehaviour
 	// 단어 데이터 베이스를 읽어오기 위한 함수입니다.
 	public void WordDataRead ( TextAsset _wordData, string _languageId )
 	{
-		XmlDocument _worldDataDb = new XmlDocument();
+		XmlDocument _wordDataDb = new XmlDocument();
 		// Parses the text stored under the PlayerPrefs key WordData, or the given asset while none
 		// is stored.
-		_worldDataDb.LoadXml( PlayerPrefs.HasKey("WordData") ? PlayerPrefs.GetString("WordData") : _wordData.text);
+		_wordDataDb.LoadXml( PlayerPrefs.HasKey("WordData") ? PlayerPrefs.GetString("WordData") : _wordData.text);
 
 		for ( int i = 0; i < _lastTextIdNum; i++ )
 		{
 			// Each word is a node named WORD_<id> directly under rows, with one attribute per
 			// language.
 			string _stageName = "/rows/WORD_" + i.ToString();
-			XmlNodeList _nodes = _worldDataDb.SelectNodes ( _stageName );
+			XmlNodeList _nodes = _wordDataDb.SelectNodes ( _stageName );
 			
 			if ( _languageId == language [ 0 ] )
 			{
