@@ -36,7 +36,7 @@ public class HeroListMgr : MonoBehaviour {
 
 		for (int i = 0; i < 9; ++i) {
 
-			GameObject _heroInfo = (GameObject)Instantiate (_bnHeroSelect);
+			GameObject _heroInfo = Instantiate (_bnHeroSelect);
 			_heroInfo.transform.parent = _panelHeroList.transform;
 			_heroInfo.transform.localPosition = new Vector3 (_locX, _locY, 0);
 			_heroInfo.transform.localScale = new Vector3 (1, 1, 1);

@@ -142,7 +142,7 @@ public class IntroMgr : MonoBehaviour
         GameObject _tmpObj = GameObject.Find("HeroObjLink").GetComponent<ObjectLink>()._object[_heroId];
 
         //선택된 영웅 오브젝트 카피하여
-        GameObject _cloneObj = (GameObject)Instantiate(_tmpObj);
+        GameObject _cloneObj = Instantiate(_tmpObj);
 
         // The clone is reset to the slot's origin and unit scale after parenting, so it is not
         // left with the template's offsets.

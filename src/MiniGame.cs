@@ -72,7 +72,7 @@ public class MiniGame : MonoBehaviour {
             // Checked again after the wait, since the hero may have died during it.
             if (_onGame)
             {
-                GameObject _mon = Instantiate(_monsterBox) as GameObject;
+                GameObject _mon = Instantiate(_monsterBox);
                 _mon.transform.parent = _monsterBox.transform.parent;
                 // A mirrored monster enters from the right, an unmirrored one from the left.
                 int _dir = Random.Range(0, 2);
@@ -109,7 +109,7 @@ public class MiniGame : MonoBehaviour {
         yield return new WaitForSeconds(0.1f);
         //몬스터가 닿았을 때 영웅은 사망, 조금 지연후 폭발연출이 발생하며 몬스터는 전부 소멸한다.
         _heroBox.SetActive(false);
-        GameObject _clone = Instantiate(_fxHeroDeth) as GameObject;
+        GameObject _clone = Instantiate(_fxHeroDeth);
         _clone.transform.parent = _fxHeroDeth.transform.parent;
         _clone.transform.localScale = new Vector3(1, 1, 1);
         _clone.transform.localPosition = new Vector3(0, 71, 0);
@@ -142,7 +142,7 @@ public class MiniGame : MonoBehaviour {
             MonDeathCountLabelUpdate();
             _heroAni.Play("Attack_b");
 
-            GameObject _clone = Instantiate(_fxHitLabel) as GameObject;
+            GameObject _clone = Instantiate(_fxHitLabel);
             _clone.transform.parent = _fxHitLabel.transform.parent;
             _clone.transform.localScale = new Vector3(1, 1, 1);
             _clone.transform.position = _fxPosition.transform.position;

@@ -56,7 +56,7 @@ public class PostMgr : MonoBehaviour {
 				bool _isExists = PlayerPrefs.HasKey("Post_" + _postId.ToString());
 				if(_isExists == false) {
 	
-					GameObject _postSlot = (GameObject)Instantiate(_postSlotObj);
+					GameObject _postSlot = Instantiate(_postSlotObj);
 					_postSlot.transform.parent = _panelPost.transform;
 					
 					_postSlot.transform.localPosition = new Vector3(0, _yPosition, 0);

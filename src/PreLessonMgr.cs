@@ -33,7 +33,7 @@ public class PreLessonMgr : MonoBehaviour {
 		// 210, and the next step to 350 passes 220, so each row holds four blocks.
 		for(int i=0; i < _consonantAll.Length; i++)
 		{
-			GameObject _preLesson = (GameObject)Instantiate(_itemBlock);
+			GameObject _preLesson = Instantiate(_itemBlock);
 			_preLesson.transform.parent = _scrollViewPreLesson.transform;
 			
 			_preLesson.transform.localScale = Vector3.one;
@@ -61,7 +61,7 @@ public class PreLessonMgr : MonoBehaviour {
 		_y -= 100.0f;
 		
 		for(int i=0; i < _vowelAll.Length; i++) {
-			GameObject _preLesson = (GameObject)Instantiate(_itemBlock);
+			GameObject _preLesson = Instantiate(_itemBlock);
 			_preLesson.transform.parent = _scrollViewPreLesson.transform;
 			
 			_preLesson.transform.localScale = Vector3.one;

@@ -100,7 +100,7 @@ public class StageInfoMgr : MonoBehaviour
 
         for(int m = _infiniteDunWordNumA[0]; m < _infiniteDunWordNumA[1]; m+=5)
         {
-    		GameObject stage = Instantiate(_bnstageInfoA) as GameObject;
+    		GameObject stage = Instantiate(_bnstageInfoA);
             stage.transform.parent = _panelSelectStagePageA.transform;        
      		stage.transform.localScale = new Vector3(1.0f, 1.0f, 1.0f); // Scale
        		stage.transform.localPosition = new Vector3(x_initial, y, 0);
@@ -142,7 +142,7 @@ public class StageInfoMgr : MonoBehaviour
 
         for(int m = _infiniteDunWordNumB[0]; m < _infiniteDunWordNumB[1]; m+=5)
         {
-    		GameObject stage = Instantiate(_bnstageInfoB) as GameObject;
+    		GameObject stage = Instantiate(_bnstageInfoB);
             stage.transform.parent = _panelSelectStagePageB.transform;        
      		stage.transform.localScale = new Vector3(1.0f, 1.0f, 1.0f); // Scale
        		stage.transform.localPosition = new Vector3(x_initial, y, 0);
@@ -178,7 +178,7 @@ public class StageInfoMgr : MonoBehaviour
 
         for(int m = _infiniteDunWordNumC[0]; m < _infiniteDunWordNumC[1]; m+=5)
         {
-    		GameObject stage = Instantiate(_bnstageInfoC) as GameObject;
+    		GameObject stage = Instantiate(_bnstageInfoC);
             stage.transform.parent = _panelSelectStagePageC.transform;        
      		stage.transform.localScale = new Vector3(1.0f, 1.0f, 1.0f); // Scale
        		stage.transform.localPosition = new Vector3(x_initial, y, 0);
@@ -214,7 +214,7 @@ public class StageInfoMgr : MonoBehaviour
 
         for(int m = _infiniteDunWordNumD[0]; m < _infiniteDunWordNumD[1]; m+=5)
         {
-    		GameObject stage = Instantiate(_bnstageInfoD) as GameObject;
+    		GameObject stage = Instantiate(_bnstageInfoD);
             stage.transform.parent = _panelSelectStagePageD.transform;        
      		stage.transform.localScale = new Vector3(1.0f, 1.0f, 1.0f); // Scale
        		stage.transform.localPosition = new Vector3(x_initial, y, 0);

@@ -256,7 +256,7 @@ public class SystemMgr : MonoBehaviour
 
 		// 모델 소환
 		GameObject _heroModel = GameObject.Find("HeroObjLink").GetComponent<ObjectLink>()._object[_heroId];
-		_heroModelObj = (GameObject)GameObject.Instantiate(_heroModel);
+		_heroModelObj = GameObject.Instantiate(_heroModel);
 		_heroModelObj.transform.parent = _heroBoxAni.transform;
 		_heroModelObj.transform.localPosition = new Vector3(0.0f, -0.4f, 0.0f);
 		_heroModelObj.transform.localScale = new Vector3(1.0f, 1.0f, 1.0f);
@@ -275,7 +275,7 @@ public class SystemMgr : MonoBehaviour
 			_labelMonsterName.text = "Lv.??" + " " + _monsterName;
 		}
 		
-		_monsterModelObj = (GameObject)GameObject.Instantiate(_monsterModel);
+		_monsterModelObj = GameObject.Instantiate(_monsterModel);
 		
 		_monsterModelObj.transform.parent = _monsterBoxAni.transform;
 		_monsterModelObj.transform.localPosition = new Vector3(0.0f, -0.4f, 0.0f);

@@ -38,7 +38,6 @@ namespace UnityEngine
 			if (go != null) go.transform.root.gameObject._keep = true;
 		}
 
-		public static Object Instantiate(Object original) { return Engine.Clone(original); }
 		public static T Instantiate<T>(T original) where T : Object { return (T)Engine.Clone(original); }
 	}
 
