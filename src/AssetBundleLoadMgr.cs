@@ -38,8 +38,6 @@ public class AssetBundleLoadMgr : MonoBehaviour {
 
     public Texture2D LoadedAssetBundleTexture(string _fileName, string _prefabName)
     {
-        // The result is either the bundle's texture or null.
-        Texture2D texture = null;
         AssetBundle assetBundle;
         Texture2D load;
         string path = PathForDocumentsMgr.pathForDocumentsFile(_fileName);
@@ -56,14 +54,12 @@ public class AssetBundleLoadMgr : MonoBehaviour {
             assetBundle.Unload(false);
             return null;
         }
-        texture = load;
         assetBundle.Unload(false);
-        return texture;
+        return load;
     }
 
     public AudioClip LoadedAssetBundleAudio(string _fileName, string _prefabName)
     {
-        AudioClip _audioClip = null;
         AssetBundle assetBundle;
         AudioClip load;
         string path = PathForDocumentsMgr.pathForDocumentsFile(_fileName);
@@ -82,8 +78,7 @@ public class AssetBundleLoadMgr : MonoBehaviour {
             assetBundle.Unload(false);
             return null;
         }
-        _audioClip = load;
         assetBundle.Unload(false);
-        return _audioClip;
+        return load;
     }
 }

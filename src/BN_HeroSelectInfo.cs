@@ -91,12 +91,11 @@ public class BN_HeroSelectInfo : MonoBehaviour {
         _labelHeroSkill.text += _heroSkill;
         _labelBnHeroBuyCost.text = _heroBuyCost.ToString();
         //================================
-        int[] _tempInt = new int[3];
-        _tempInt = HeroStateMgr._heroStateMgr.HeroGaugeState(_heroId);
+        int[] _gauge = HeroStateMgr._heroStateMgr.HeroGaugeState(_heroId);
 
         //===============
-        _gaugeHp.width = (int)((_tempInt[0] / 3.0f) * 158 + 12);
-        _gaugeAtk.width = (int)((_tempInt[1] / 3.0f) * 158 + 12);
-        _gaugeDef.width = (int)((_tempInt[2] / 3.0f) * 158 + 12);
+        _gaugeHp.width = (int)((_gauge[0] / 3.0f) * 158 + 12);
+        _gaugeAtk.width = (int)((_gauge[1] / 3.0f) * 158 + 12);
+        _gaugeDef.width = (int)((_gauge[2] / 3.0f) * 158 + 12);
     }
 }

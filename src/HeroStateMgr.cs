@@ -28,11 +28,9 @@ public class HeroStateMgr : MonoBehaviour
 	/// </summary>
 	public int HeroHp (int _rare, int _lv)
 	{
-		int _returnHp = 0;
 		int[] _gauge = HeroGaugeState (_rare);
 
-		_returnHp = ((100 * _gauge[0]) + _lv);
-		return _returnHp;
+		return (100 * _gauge[0]) + _lv;
 	}
 
 	/// <summary>
@@ -41,59 +39,41 @@ public class HeroStateMgr : MonoBehaviour
 	/// </summary>
 	public int HeroPa (int _rare, int _lv)
 	{
-		int _returnPa = 0;
 		int[] _gauge = HeroGaugeState (_rare);
 
-		_returnPa = (12 * _gauge[1]) + _lv;
-		return _returnPa;
+		return (12 * _gauge[1]) + _lv;
 	}
 
 	public int HeroPd (int _rare, int _lv)
 	{
-		int _returnPa = 0;
 		int[] _gauge = HeroGaugeState (_rare);
 
-		_returnPa = (2 * _gauge[2]) + _lv;
-		return _returnPa;
+		return (2 * _gauge[2]) + _lv;
 	}
 
 	public int MonsterHp (int _rare, int _lv)
 	{
-		int _returnHp = 0;
-
 		// For example, rare 2 at level 4 gives 100+20+20 = 140.
-		_returnHp = 100 + (_rare * 10) + ((_lv) * 5);
-		return _returnHp;
+		return 100 + (_rare * 10) + (_lv * 5);
 	}
 
 	public int MonsterPa (int _rare, int _lv)
 	{
-		int _returnPa = 0;
-
-		_returnPa = 10 + (_rare * 2) + (_lv);
-		return _returnPa;
+		return 10 + (_rare * 2) + _lv;
 	}
 
 	public int MonsterPd (int _rare, int _lv)
 	{
-		int _returnPa = 0;
-
 		// Integer division truncates: rare 3 with level 4 gives 3.
-		_returnPa = _rare  + _lv;
-		_returnPa /= 2;
-		return _returnPa;
+		return (_rare + _lv) / 2;
 	}
 
 	public int HeroBuyCost (int _rare)
 	{
-		int _returnCost = 0;
-
 		// Hero 0 is free, while hero 8 costs 900*100 = 90000 gold. An id outside 0 to 8 throws.
 		int[] _heroCost = new int[9]{ 0, 10, 30, 90, 150, 200, 500, 700, 900 };
 
-		_returnCost = _heroCost [_rare] * 100;
-
-		return _returnCost;
+		return _heroCost [_rare] * 100;
 	}
 
 	/// <summary>
@@ -123,8 +103,6 @@ public class HeroStateMgr : MonoBehaviour
 
 	public string HeroSkillInfo(int _rare)
 	{
-		string _returnInfo = string.Empty;
-
 		string[] _heroInfo = new string[9];
 
 		_heroInfo [0] = "None";
@@ -137,28 +115,20 @@ public class HeroStateMgr : MonoBehaviour
 		_heroInfo [7] = "Time_+0.5\nRebirth_x1";
 		_heroInfo [8] = "Shield_x1\nRebirth_x1";
 
-		_returnInfo = _heroInfo [_rare];
-
-		return _returnInfo;
+		return _heroInfo [_rare];
 	}
 
 	public string HeroName(int _rare)
 	{
-		string _returnName = string.Empty;
-
 		string[] _heroName = new string[9]{ "Lancelot", "Galahad", "Percival", "Merlin", "Tristan", "Mordred", "Hector", "Gawain", "Arthur" };
-		_returnName = _heroName [_rare];
-		return _returnName;
+		return _heroName [_rare];
 	}
 
 	public string MonsterName(int _rare)
 	{
-		string _returnName = string.Empty;
-
 		// There are only six names, so valid indices are 0 to 5.
 		string[] _monName = new string[6]{ "Orc soldier", "Orc gladiator", "Orc warrior", "Orc chief", "Orc knight", "Iron orc" };
-		_returnName = _monName [_rare];
-		return _returnName;
+		return _monName [_rare];
 	}
 
 	/// <summary>
@@ -205,12 +175,8 @@ public class HeroStateMgr : MonoBehaviour
 
 	public int HeroLevelUpCost(int _rare, int _lv)
 	{				
-		int _return = 0;
-
 		// Cost grows linearly with level: hero 0 at level 1 costs 100, and hero 8 at level 10
 		// costs 9000.
-		_return =((_rare + 1) * _lv * 100);
-
-		return _return;
+		return (_rare + 1) * _lv * 100;
 	}
 }

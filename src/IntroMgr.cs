@@ -124,13 +124,12 @@ public class IntroMgr : MonoBehaviour
         // The "###,###" format prints an empty string for 0, so a zero cost shows a blank label.
         _labelHeroBuyCost.text = HeroStateMgr._heroStateMgr.HeroLevelUpCost(_heroId, _heroLv).ToString("###,###");
 
-        int[] _gaugeWidSet = new int[3];
-        _gaugeWidSet = HeroStateMgr._heroStateMgr.HeroGaugeState(_heroId);
+        int[] _gaugeWidSet = HeroStateMgr._heroStateMgr.HeroGaugeState(_heroId);
         // Maps a gauge value of 0..3 onto a width of 12..170; for example a value of 2 gives
         // 2/3*158+12 = 117.
-        _gaugeHp.width = (int)((float)_gaugeWidSet[0] / 3.0f * 158.0f + 12.0f);
-        _gaugeAtk.width = (int)((float)_gaugeWidSet[1] / 3.0f * 158.0f + 12.0f);
-        _gaugeDef.width = (int)((float)_gaugeWidSet[2] / 3.0f * 158.0f + 12.0f);
+        _gaugeHp.width = (int)(_gaugeWidSet[0] / 3.0f * 158.0f + 12.0f);
+        _gaugeAtk.width = (int)(_gaugeWidSet[1] / 3.0f * 158.0f + 12.0f);
+        _gaugeDef.width = (int)(_gaugeWidSet[2] / 3.0f * 158.0f + 12.0f);
 
         // The old clone is removed first so only one hero model sits in the slot.
         if(_selectHeroObj != null)
@@ -139,10 +138,10 @@ public class IntroMgr : MonoBehaviour
         }
         //이전에 선택된 영웅이 배치되어지 있다면 씬에서 삭제한다.
         //영웅번호에 맞는 게임오브젝트를 카피해서 가져온다.
-        GameObject _tmpObj = GameObject.Find("HeroObjLink").GetComponent<ObjectLink>()._object[_heroId];
+        GameObject _heroModel = GameObject.Find("HeroObjLink").GetComponent<ObjectLink>()._object[_heroId];
 
         //선택된 영웅 오브젝트 카피하여
-        GameObject _cloneObj = Instantiate(_tmpObj);
+        GameObject _cloneObj = Instantiate(_heroModel);
 
         // The clone is reset to the slot's origin and unit scale after parenting, so it is not
         // left with the template's offsets.

@@ -124,8 +124,7 @@ public class PostMgr : MonoBehaviour {
 		
 		bool _value = false;
 		
-		string _bundleVersion = "0";
-		_bundleVersion = Application.version;
+		string _bundleVersion = Application.version;
 		Debug.Log("phone_" + _bundleVersion);
 		
 		if(_bundleVersion == _versionCode) {

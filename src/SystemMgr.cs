@@ -1341,10 +1341,8 @@ public class SystemMgr : MonoBehaviour
 	
 	string SplitWordAnswer (string _value)
 	{
-		string _word = string.Empty;
 		// Answers drop any bracketed pronunciation. Text without "[" is returned whole.
-		_word = _value.Split('[')[0];
-		return _word;
+		return _value.Split('[')[0];
 	}
 	
 	string SplitWordQuestion (string _value)

@@ -108,10 +108,7 @@ public class WordDataLoad : MonoBehaviour
 		else if ( _value == 3 )
 			_result		=	_dataBnA_n3;
 		else if ( _value == 4 )
-		{
-			_result		=	new int [ 3 ];
 			_result		=	_dataBnA_n4;
-		}
 
 		return _result;
 	}
@@ -135,10 +132,7 @@ public class WordDataLoad : MonoBehaviour
 		else if ( _value == 3 )
 			_result		=	_dataBnB_n3;
 		else if ( _value == 4 )
-		{
-			_result		=	new int [ 3 ];
 			_result		=	_dataBnB_n4;
-		}
 
 		return _result;
 	}
@@ -162,10 +156,7 @@ public class WordDataLoad : MonoBehaviour
 		else if ( _value == 3 )
 			_result		=	_dataBnC_n3;
 		else if ( _value == 4 )
-		{
-			_result		=	new int [ 3 ];
 			_result		=	_dataBnC_n4;
-		}
 		
 		return _result;
 	}
@@ -189,10 +180,7 @@ public class WordDataLoad : MonoBehaviour
 		else if ( _value == 3 )
 			_result		=	_dataBnD_n3;
 		else if ( _value == 4 )
-		{
-			_result		=	new int [ 3 ];
 			_result		=	_dataBnD_n4;
-		}
 		
 		return _result;
 	}
