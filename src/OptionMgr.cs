@@ -25,8 +25,8 @@ public class OptionMgr : MonoBehaviour {
 
     void GoMoreGame()
     {
-        string _termsUrl = "market://search?q=pub:RalroRio Studio";
-        AndroidNativeUtility.OpenAppRatingPage(_termsUrl);
+        string _moreGameUrl = "market://search?q=pub:RalroRio Studio";
+        AndroidNativeUtility.OpenAppRatingPage(_moreGameUrl);
     }
 
     void ShowBuildVersions()

@@ -50,11 +50,11 @@ public class PopupInfo_Stage : MonoBehaviour {
 		// The range is inclusive, so min 10 and max 14 gives 5 words; more than 5 overruns the
 		// five WordStats slots below.
 		for(int i=0; i<(_maxWordNum - _minWordNum) + 1; i++) {
-			// The Kr table fills the label named Jp, and the Jp table fills the label named Kr.
+			// The Kr table fills the label named Jp, and the En table fills the label named Kr.
 			_labelQuestWordJp.text += (WordDataLoad._wordDataLoad._wordDataDbKr[_minWordNum + i]) + "\n\n";
 		}
 		for(int i=0; i<(_maxWordNum - _minWordNum) + 1; i++) {
-			_labelQuestWordKr.text += (WordDataLoad._wordDataLoad._wordDataDbJp[_minWordNum + i]) + "\n\n";
+			_labelQuestWordKr.text += (WordDataLoad._wordDataLoad._wordDataDbEn[_minWordNum + i]) + "\n\n";
 		}
 		for(int i=0; i<(_maxWordNum - _minWordNum) + 1; i++) {
 			int _wordNum = _minWordNum + i;

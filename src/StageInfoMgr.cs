@@ -306,15 +306,15 @@ public class StageInfoMgr : MonoBehaviour
 
         // Each stage stores up to 3 points, so the rate is points over stages*3; e.g. 75 points in
         // A gives 75/150*100 = 50%.
-        float testA = ( _stageclearCountA / (initCountA * 3) ) * 100;
-        float testB = ( _stageclearCountB / (initCountB * 3) ) * 100;
-        float testC = ( _stageclearCountC / (initCountC * 3) ) * 100;
-        float testD = ( _stageclearCountD / (initCountD * 3) ) * 100;
+        float rateA = ( _stageclearCountA / (initCountA * 3) ) * 100;
+        float rateB = ( _stageclearCountB / (initCountB * 3) ) * 100;
+        float rateC = ( _stageclearCountC / (initCountC * 3) ) * 100;
+        float rateD = ( _stageclearCountD / (initCountD * 3) ) * 100;
         
-        _labelStageClearRate[0].text = testA.ToString("f0") + "%";
-        _labelStageClearRate[1].text = testB.ToString("f0") + "%";
-        _labelStageClearRate[2].text = testC.ToString("f0") + "%";
-        _labelStageClearRate[3].text = testD.ToString("f0") + "%";
+        _labelStageClearRate[0].text = rateA.ToString("f0") + "%";
+        _labelStageClearRate[1].text = rateB.ToString("f0") + "%";
+        _labelStageClearRate[2].text = rateC.ToString("f0") + "%";
+        _labelStageClearRate[3].text = rateD.ToString("f0") + "%";
     }
     
     void CheckUnLockStageGroup()

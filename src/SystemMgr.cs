@@ -369,7 +369,7 @@ public class SystemMgr : MonoBehaviour
 			for(int i = 0; i < 4; i++)
 			{
 				_answerBn[i].GetComponent<BN_SendMessageWithInt>()._value = (_questionNum + i);
-				_labelAnswerBn[i].text = SplitWordAnswer(WordDataLoad._wordDataLoad._wordDataDbJp[_questionNum + i]);
+				_labelAnswerBn[i].text = SplitWordAnswer(WordDataLoad._wordDataLoad._wordDataDbEn[_questionNum + i]);
 				_answerBn[i].transform.localPosition = _randomAnswerBnPosition[i];
 			}
 		}
@@ -378,7 +378,7 @@ public class SystemMgr : MonoBehaviour
 			for(int i = 0; i < 4; i++)
 			{
 				_answerBn[i].GetComponent<BN_SendMessageWithInt>()._value = (_questionNum - i);
-				_labelAnswerBn[i].text = SplitWordAnswer(WordDataLoad._wordDataLoad._wordDataDbJp[_questionNum - i]);
+				_labelAnswerBn[i].text = SplitWordAnswer(WordDataLoad._wordDataLoad._wordDataDbEn[_questionNum - i]);
 				_answerBn[i].transform.localPosition = _randomAnswerBnPosition[i];
 			}
 		}
@@ -391,19 +391,19 @@ public class SystemMgr : MonoBehaviour
 				if(i == 0)
 				{
 					_answerBn[i].GetComponent<BN_SendMessageWithInt>()._value = (_questionNum);
-					_labelAnswerBn[i].text = SplitWordAnswer(WordDataLoad._wordDataLoad._wordDataDbJp[_questionNum]);
+					_labelAnswerBn[i].text = SplitWordAnswer(WordDataLoad._wordDataLoad._wordDataDbEn[_questionNum]);
 					_answerBn[i].transform.localPosition = _randomAnswerBnPosition[i];
 				}
 				else if(i == 1 || i == 2)
 				{
 					_answerBn[i].GetComponent<BN_SendMessageWithInt>()._value = (_questionNum - i);
-					_labelAnswerBn[i].text = SplitWordAnswer(WordDataLoad._wordDataLoad._wordDataDbJp[_questionNum - i]);
+					_labelAnswerBn[i].text = SplitWordAnswer(WordDataLoad._wordDataLoad._wordDataDbEn[_questionNum - i]);
 					_answerBn[i].transform.localPosition = _randomAnswerBnPosition[i];
 				}
 				else if(i == 3)
 				{
 					_answerBn[i].GetComponent<BN_SendMessageWithInt>()._value = (_questionNum + 1);
-					_labelAnswerBn[i].text = SplitWordAnswer(WordDataLoad._wordDataLoad._wordDataDbJp[_questionNum + 1]);
+					_labelAnswerBn[i].text = SplitWordAnswer(WordDataLoad._wordDataLoad._wordDataDbEn[_questionNum + 1]);
 					_answerBn[i].transform.localPosition = _randomAnswerBnPosition[i];
 				}
 			}
@@ -1220,7 +1220,7 @@ public class SystemMgr : MonoBehaviour
 			}
 			for(int i = 0; i < _nextDungeonWordNumMax - _nextDungeonWordNumMin + 1; i++)
 			{
-				_labelQuestWordKr.text += WordDataLoad._wordDataLoad._wordDataDbJp[_nextDungeonWordNumMin + i] + "\n\n";
+				_labelQuestWordKr.text += WordDataLoad._wordDataLoad._wordDataDbEn[_nextDungeonWordNumMin + i] + "\n\n";
 			}
 			for(int i = 0; i < (_nextDungeonWordNumMax - _nextDungeonWordNumMin + 1); i++)
 			{

@@ -16,7 +16,7 @@ public class WordDataLoad : MonoBehaviour
 	// 스테이지에서 쓰일 단어들의 Min, Max 값을 입력하기 위한 변수.
 	public bool			_allStageMinMaxWordInputEnd;
 	// 언어 단어 데이터를 저장하기 위한 변수입니다.
-	public Dictionary<int, string> _wordDataDbJp			=	new Dictionary<int, string>();
+	public Dictionary<int, string> _wordDataDbEn			=	new Dictionary<int, string>();
 	public Dictionary<int, string> _wordDataDbKr			=	new Dictionary<int, string>();
 	// 스테이지의 단어 데이터들의 값을 저장 하기 위한 변수.
 	public Dictionary<int, int> _wordDataMin			=	new Dictionary<int, int>();
@@ -63,24 +63,24 @@ public class WordDataLoad : MonoBehaviour
 		{
 			// Each word is a node named WORD_<id> directly under rows, with one attribute per
 			// language.
-			string _stageName = "/rows/WORD_" + i.ToString();
-			XmlNodeList _nodes = _wordDataDb.SelectNodes ( _stageName );
+			string _wordPath = "/rows/WORD_" + i.ToString();
+			XmlNodeList _nodes = _wordDataDb.SelectNodes ( _wordPath );
 			
 			if ( _languageId == language [ 0 ] )
 			{
-				foreach ( XmlNode book in _nodes )
+				foreach ( XmlNode _node in _nodes )
 				{
 					// Add throws on a repeated id, so each WORD_<id> node must be unique and each
 					// language read only once.
-					_wordDataDbJp.Add ( i, book.Attributes [ _languageId ].Value );
+					_wordDataDbEn.Add ( i, _node.Attributes [ _languageId ].Value );
 				}
 			}
 			
 			if ( _languageId == language [ 1 ] )
 			{
-				foreach ( XmlNode book in _nodes )
+				foreach ( XmlNode _node in _nodes )
 				{
-					_wordDataDbKr.Add ( i, book.Attributes [ _languageId ].Value );
+					_wordDataDbKr.Add ( i, _node.Attributes [ _languageId ].Value );
 				}
 			}
 		}

@@ -61,7 +61,7 @@ public class BattleTests
     {
         WaitQuestion(g);
         g.Run("wait " + delay.ToString(CultureInfo.InvariantCulture));
-        string meaning = WordDataLoad._wordDataLoad._wordDataDbJp[Asked(g)];
+        string meaning = WordDataLoad._wordDataLoad._wordDataDbEn[Asked(g)];
         int bn = Enumerable.Range(0, 4).First(i => (g.Get<UILabel>("Label_Ex" + i).text == meaning) == right);
         g.Run("click Bn_Ex" + bn, "wait " + after.ToString(CultureInfo.InvariantCulture));
     }
@@ -83,7 +83,7 @@ public class BattleTests
             Assert.Equal("Lv.1 Lancelot", Text(g, "Label_Top_HeroInfo"));
             WaitQuestion(g);
             string[] answers = Enumerable.Range(0, 4).Select(i => Text(g, "Label_Ex" + i)).ToArray();
-            Assert.Contains(WordDataLoad._wordDataLoad._wordDataDbJp[Asked(g)], answers);
+            Assert.Contains(WordDataLoad._wordDataLoad._wordDataDbEn[Asked(g)], answers);
             Assert.Equal(4, answers.Distinct().Count());
             // Hero 0 at Lv.1 deals 12, doubled when quick: five quick answers fell the 110 HP orc.
             for (int i = 0; i < 5; i++) Answer(g, true);

@@ -58,7 +58,7 @@ public class LobbyTests
             WordDataLoad words = WordDataLoad._wordDataLoad;
             Assert.Equal("사과[sagwa]", words._wordDataDbKr[0]);
             Assert.Equal(string.Concat(Enumerable.Range(0, 5).Select(i => words._wordDataDbKr[i] + "\n\n")), Texts(g, "Label_QuestWordJp")[0]);
-            Assert.Equal("\n" + string.Concat(Enumerable.Range(0, 5).Select(i => words._wordDataDbJp[i] + "\n\n")), Texts(g, "Label_QuestWordKr")[0]);
+            Assert.Equal("\n" + string.Concat(Enumerable.Range(0, 5).Select(i => words._wordDataDbEn[i] + "\n\n")), Texts(g, "Label_QuestWordKr")[0]);
             Assert.Equal(new[] { "0", "0", "4" }, Prefs(g, "SelectStageNum", "MinWordNum", "MaxWordNum"));
             Assert.Equal(Vector3.zero, g.Obj("Panel_StageInfo").transform.localPosition);
             Assert.False(Shown(g, "Label_QuestInfinite_Rule"));
