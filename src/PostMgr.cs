@@ -97,9 +97,9 @@ public class PostMgr : MonoBehaviour {
 			}
 		
 			// Runs on every pass of the outer loop, so the last Version element wins.
-			XmlNodeList _xmlNodeList2 = _xmlDoc.SelectNodes("/rows/Version");
+			XmlNodeList _versionNodeList = _xmlDoc.SelectNodes("/rows/Version");
 			
-			foreach(XmlNode _xmlNode in _xmlNodeList2){
+			foreach(XmlNode _xmlNode in _versionNodeList){
 				_gameVersion = _xmlNode.Attributes["Version"].Value;
 			}
 			

@@ -96,14 +96,14 @@ public class StageInfoMgr : MonoBehaviour
     void ArrayBnStagePageA()
     {
         float y = -10.0f;
-        float x_initial = -210.0f;
+        float x = -210.0f;
 
         for(int m = _infiniteDunWordNumA[0]; m < _infiniteDunWordNumA[1]; m+=5)
         {
     		GameObject stage = Instantiate(_bnstageInfoA);
             stage.transform.parent = _panelSelectStagePageA.transform;        
      		stage.transform.localScale = new Vector3(1.0f, 1.0f, 1.0f); // Scale
-       		stage.transform.localPosition = new Vector3(x_initial, y, 0);
+       		stage.transform.localPosition = new Vector3(x, y, 0);
             
             // The button's stage number is the PlayerPrefs key suffix, so order of creation
             // decides which save each button shows.
@@ -125,10 +125,10 @@ public class StageInfoMgr : MonoBehaviour
             
         	// Columns sit at x = -210, -70, 70, 210; the next step to 350 passes 240 and wraps to
         	// a new row 160 lower, giving four buttons per row.
-        	x_initial += 140.0f; // Ref(0~240)Bn width 120 + 20
-        	if(x_initial > 240.0f)
+        	x += 140.0f; // Ref(0~240)Bn width 120 + 20
+        	if(x > 240.0f)
         	{    
-        		x_initial = -210.0f; // Ref(-210~210)
+        		x = -210.0f; // Ref(-210~210)
         		y -= 160.0f; // Bn height 140 + 20
         	}
         }
@@ -138,14 +138,14 @@ public class StageInfoMgr : MonoBehaviour
     void ArrayBnStagePageB()
     {
         float y = -10.0f;
-        float x_initial = -210.0f;
+        float x = -210.0f;
 
         for(int m = _infiniteDunWordNumB[0]; m < _infiniteDunWordNumB[1]; m+=5)
         {
     		GameObject stage = Instantiate(_bnstageInfoB);
             stage.transform.parent = _panelSelectStagePageB.transform;        
      		stage.transform.localScale = new Vector3(1.0f, 1.0f, 1.0f); // Scale
-       		stage.transform.localPosition = new Vector3(x_initial, y, 0);
+       		stage.transform.localPosition = new Vector3(x, y, 0);
             
             stage.GetComponent<BN_StageInfo>()._stageNum = _i;
             int getStageClear = PlayerPrefs.GetInt("Stage_" + _i);
@@ -161,10 +161,10 @@ public class StageInfoMgr : MonoBehaviour
        		stage.SetActive(true);
             _i++;
             
-        	x_initial += 140.0f; // Ref(0~240)Bn width 120 + 20
-        	if(x_initial > 240.0f)
+        	x += 140.0f; // Ref(0~240)Bn width 120 + 20
+        	if(x > 240.0f)
         	{    
-        		x_initial = -210.0f; // Ref(-210~210)
+        		x = -210.0f; // Ref(-210~210)
         		y -= 160.0f; // Bn height 140 + 20
         	}
         }
@@ -174,14 +174,14 @@ public class StageInfoMgr : MonoBehaviour
     void ArrayBnStagePageC()
     {
         float y = -10.0f;
-        float x_initial = -210.0f;
+        float x = -210.0f;
 
         for(int m = _infiniteDunWordNumC[0]; m < _infiniteDunWordNumC[1]; m+=5)
         {
     		GameObject stage = Instantiate(_bnstageInfoC);
             stage.transform.parent = _panelSelectStagePageC.transform;        
      		stage.transform.localScale = new Vector3(1.0f, 1.0f, 1.0f); // Scale
-       		stage.transform.localPosition = new Vector3(x_initial, y, 0);
+       		stage.transform.localPosition = new Vector3(x, y, 0);
             
             stage.GetComponent<BN_StageInfo>()._stageNum = _i;
             int getStageClear = PlayerPrefs.GetInt("Stage_" + _i);
@@ -197,10 +197,10 @@ public class StageInfoMgr : MonoBehaviour
        		stage.SetActive(true);
             _i++;
             
-        	x_initial += 140.0f; // Ref(0~240)Bn width 120 + 20
-        	if(x_initial > 240.0f)
+        	x += 140.0f; // Ref(0~240)Bn width 120 + 20
+        	if(x > 240.0f)
         	{    
-        		x_initial = -210.0f; // Ref(-210~210)
+        		x = -210.0f; // Ref(-210~210)
         		y -= 160.0f; // Bn height 140 + 20
         	}
         }
@@ -210,14 +210,14 @@ public class StageInfoMgr : MonoBehaviour
     void ArrayBnStagePageD()
     {
         float y = -10.0f;
-        float x_initial = -210.0f;
+        float x = -210.0f;
 
         for(int m = _infiniteDunWordNumD[0]; m < _infiniteDunWordNumD[1]; m+=5)
         {
     		GameObject stage = Instantiate(_bnstageInfoD);
             stage.transform.parent = _panelSelectStagePageD.transform;        
      		stage.transform.localScale = new Vector3(1.0f, 1.0f, 1.0f); // Scale
-       		stage.transform.localPosition = new Vector3(x_initial, y, 0);
+       		stage.transform.localPosition = new Vector3(x, y, 0);
             
             stage.GetComponent<BN_StageInfo>()._stageNum = _i;
             int getStageClear = PlayerPrefs.GetInt("Stage_" + _i);
@@ -233,10 +233,10 @@ public class StageInfoMgr : MonoBehaviour
        		stage.SetActive(true);
             _i++;
             
-        	x_initial += 140.0f; // Ref(0~240)Bn width 120 + 20
-        	if(x_initial > 240.0f)
+        	x += 140.0f; // Ref(0~240)Bn width 120 + 20
+        	if(x > 240.0f)
         	{    
-        		x_initial = -210.0f; // Ref(-210~210)
+        		x = -210.0f; // Ref(-210~210)
         		y -= 160.0f; // Bn height 140 + 20
         	}
 		}

@@ -19,7 +19,7 @@ public class Timer_SendMessage : MonoBehaviour
 	{
 	}
 	
-	// Update
+	// FixedUpdate
 	void FixedUpdate ( )
 	{
 		// Computed even while stopped; _setTime must be nonzero, e.g. 3 s left of 10 gives 0.3.
