@@ -29,7 +29,7 @@ public class StageInfoMgr : MonoBehaviour
     /// Global stage counter shared by all four pages; it is never reset, so CreateStageBn must run
     /// once per instance or stage numbers and PlayerPrefs keys shift.
     /// </summary>
-    int _i;           // stage number, counted on through all pages
+    int _stageNum;           // stage number, counted on through all pages
     /// <summary>
     /// Each pair is [first word, end word) for one group; every five words make one stage, so A..C
     /// hold 50 stages each and D holds 51 (stages 150..200).
@@ -107,8 +107,8 @@ public class StageInfoMgr : MonoBehaviour
             
             // The button's stage number is the PlayerPrefs key suffix, so order of creation
             // decides which save each button shows.
-            stage.GetComponent<BN_StageInfo>()._stageNum = _i;
-            int getStageClear = PlayerPrefs.GetInt("Stage_" + _i);
+            stage.GetComponent<BN_StageInfo>()._stageNum = _stageNum;
+            int getStageClear = PlayerPrefs.GetInt("Stage_" + _stageNum);
             stage.GetComponent<BN_StageInfo>()._stageClear = getStageClear;            
             // Missing keys read as 0 and add nothing to the group total.
             if(getStageClear > 0) _stageclearCountA += getStageClear;
@@ -116,12 +116,12 @@ public class StageInfoMgr : MonoBehaviour
             // Inclusive range of five words, e.g. m = 245 gives words 245..249.
             stage.GetComponent<BN_StageInfo>()._maxWordNum = m+4;
             
-            WordDataLoad._wordDataLoad.InputWordMinInStage(_i, stage.GetComponent<BN_StageInfo>()._minWordNum);
-			WordDataLoad._wordDataLoad.InputWordMaxInStage(_i, stage.GetComponent<BN_StageInfo>()._maxWordNum);
+            WordDataLoad._wordDataLoad.InputWordMinInStage(_stageNum, stage.GetComponent<BN_StageInfo>()._minWordNum);
+			WordDataLoad._wordDataLoad.InputWordMaxInStage(_stageNum, stage.GetComponent<BN_StageInfo>()._maxWordNum);
 	        
-	        stage.name = "Bn_Stage_" + _i;
+	        stage.name = "Bn_Stage_" + _stageNum;
        		stage.SetActive(true);
-            _i++;
+            _stageNum++;
             
         	// Columns sit at x = -210, -70, 70, 210; the next step to 350 passes 240 and wraps to
         	// a new row 160 lower, giving four buttons per row.
@@ -147,19 +147,19 @@ public class StageInfoMgr : MonoBehaviour
      		stage.transform.localScale = new Vector3(1.0f, 1.0f, 1.0f); // Scale
        		stage.transform.localPosition = new Vector3(x, y, 0);
             
-            stage.GetComponent<BN_StageInfo>()._stageNum = _i;
-            int getStageClear = PlayerPrefs.GetInt("Stage_" + _i);
+            stage.GetComponent<BN_StageInfo>()._stageNum = _stageNum;
+            int getStageClear = PlayerPrefs.GetInt("Stage_" + _stageNum);
             stage.GetComponent<BN_StageInfo>()._stageClear = getStageClear;            
             if(getStageClear > 0) _stageclearCountB += getStageClear;
             stage.GetComponent<BN_StageInfo>()._minWordNum = m;
             stage.GetComponent<BN_StageInfo>()._maxWordNum = m+4;
 
-			WordDataLoad._wordDataLoad.InputWordMinInStage(_i, stage.GetComponent<BN_StageInfo>()._minWordNum);
-			WordDataLoad._wordDataLoad.InputWordMaxInStage(_i, stage.GetComponent<BN_StageInfo>()._maxWordNum);
+			WordDataLoad._wordDataLoad.InputWordMinInStage(_stageNum, stage.GetComponent<BN_StageInfo>()._minWordNum);
+			WordDataLoad._wordDataLoad.InputWordMaxInStage(_stageNum, stage.GetComponent<BN_StageInfo>()._maxWordNum);
 	        
-	        stage.name = "Bn_Stage_" + _i;
+	        stage.name = "Bn_Stage_" + _stageNum;
        		stage.SetActive(true);
-            _i++;
+            _stageNum++;
             
         	x += 140.0f; // Ref(0~240)Bn width 120 + 20
         	if(x > 240.0f)
@@ -183,19 +183,19 @@ public class StageInfoMgr : MonoBehaviour
      		stage.transform.localScale = new Vector3(1.0f, 1.0f, 1.0f); // Scale
        		stage.transform.localPosition = new Vector3(x, y, 0);
             
-            stage.GetComponent<BN_StageInfo>()._stageNum = _i;
-            int getStageClear = PlayerPrefs.GetInt("Stage_" + _i);
+            stage.GetComponent<BN_StageInfo>()._stageNum = _stageNum;
+            int getStageClear = PlayerPrefs.GetInt("Stage_" + _stageNum);
             stage.GetComponent<BN_StageInfo>()._stageClear = getStageClear;            
             if(getStageClear > 0) _stageclearCountC += getStageClear;
             stage.GetComponent<BN_StageInfo>()._minWordNum = m;
             stage.GetComponent<BN_StageInfo>()._maxWordNum = m+4;
             
-            WordDataLoad._wordDataLoad.InputWordMinInStage(_i, stage.GetComponent<BN_StageInfo>()._minWordNum);
-			WordDataLoad._wordDataLoad.InputWordMaxInStage(_i, stage.GetComponent<BN_StageInfo>()._maxWordNum);
+            WordDataLoad._wordDataLoad.InputWordMinInStage(_stageNum, stage.GetComponent<BN_StageInfo>()._minWordNum);
+			WordDataLoad._wordDataLoad.InputWordMaxInStage(_stageNum, stage.GetComponent<BN_StageInfo>()._maxWordNum);
 	        
-	        stage.name = "Bn_Stage_" + _i;
+	        stage.name = "Bn_Stage_" + _stageNum;
        		stage.SetActive(true);
-            _i++;
+            _stageNum++;
             
         	x += 140.0f; // Ref(0~240)Bn width 120 + 20
         	if(x > 240.0f)
@@ -219,19 +219,19 @@ public class StageInfoMgr : MonoBehaviour
      		stage.transform.localScale = new Vector3(1.0f, 1.0f, 1.0f); // Scale
        		stage.transform.localPosition = new Vector3(x, y, 0);
             
-            stage.GetComponent<BN_StageInfo>()._stageNum = _i;
-            int getStageClear = PlayerPrefs.GetInt("Stage_" + _i);
+            stage.GetComponent<BN_StageInfo>()._stageNum = _stageNum;
+            int getStageClear = PlayerPrefs.GetInt("Stage_" + _stageNum);
             stage.GetComponent<BN_StageInfo>()._stageClear = getStageClear;            
             if(getStageClear > 0) _stageclearCountD += getStageClear;
             stage.GetComponent<BN_StageInfo>()._minWordNum = m;
             stage.GetComponent<BN_StageInfo>()._maxWordNum = m+4;
             
-            WordDataLoad._wordDataLoad.InputWordMinInStage(_i, stage.GetComponent<BN_StageInfo>()._minWordNum);
-			WordDataLoad._wordDataLoad.InputWordMaxInStage(_i, stage.GetComponent<BN_StageInfo>()._maxWordNum);
+            WordDataLoad._wordDataLoad.InputWordMinInStage(_stageNum, stage.GetComponent<BN_StageInfo>()._minWordNum);
+			WordDataLoad._wordDataLoad.InputWordMaxInStage(_stageNum, stage.GetComponent<BN_StageInfo>()._maxWordNum);
 	        
-	        stage.name = "Bn_Stage_" + _i;
+	        stage.name = "Bn_Stage_" + _stageNum;
        		stage.SetActive(true);
-            _i++;
+            _stageNum++;
             
         	x += 140.0f; // Ref(0~240)Bn width 120 + 20
         	if(x > 240.0f)
